@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaviour with empty Start and Update; it adds nothing by itself.
+/// </summary>
+public class JBCard : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+}

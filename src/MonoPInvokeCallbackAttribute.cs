@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Marker attribute only; the constructor ignores its type argument and stores nothing.
+/// </summary>
+public sealed class MonoPInvokeCallbackAttribute : Attribute
+{
+	public MonoPInvokeCallbackAttribute(Type type)
+	{
+	}
+}

@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PKGroup
+{
+    public PKGroup(int groupValue)
+    {
+        this.groupValue = groupValue;
+        this.players.Clear();
+    }
+
+    public int getGroupValue()
+    {
+        return groupValue;
+    }
+
+    public void setGroupValue(int groupValue)
+    {
+        this.groupValue = groupValue;
+    }
+
+    public List<PKPlayer> getPlayers()
+    {
+        return players;
+    }
+
+    public void addPlayers(PKPlayer player)
+    {
+        players.Add(player);
+    }
+
+    /// <summary>
+    /// Orders players from best to worst hand, then gives equal hands equal ranks, starting at 0.
+    /// </summary>
+    public void sort()
+    {
+        List<PKPlayer> playerss = new List<PKPlayer>(players);
+        for (int i = 0; i < playerss.Count - 1; i++)
+        {
+            for (int j = i + 1; j < playerss.Count; j++)
+            {
+                if (PK.comparePokerGroup(playerss[i].bestCardHands, playerss[j].bestCardHands) < 0)
+                {
+                    var tmp = playerss[i];
+                    playerss[i] = playerss[j];
+                    playerss[j] = tmp;
+                }
+            }
+        }
+        int count = 0;
+        for (int i = 0; i < playerss.Count - 1; i++)
+        {
+            int compare = PK.comparePokerGroup(playerss[i].bestCardHands, playerss[i + 1].bestCardHands);
+            // Inputs are sorted, so compare is never -1; a tie shares the rank, and a strictly
+            // better hand bumps the next rank by one.
+            switch (compare)
+            {
+                case 0:
+                    playerss[i].rank = count;
+                    playerss[i + 1].rank = count;
+                    break;
+                case 1:
+                    playerss[i].rank = count;
+                    playerss[i + 1].rank = count + 1;
+                    count++;
+                    break;
+            }
+        }
+        players.Clear();
+        // Replaces the list object, so references held from getPlayers() before the sort no longer
+        // see the new order.
+        players = new List<PKPlayer>(playerss);
+    }
+
+    public void onNewGame()
+    {
+        this.players.Clear();
+    }
+
+    public int groupValue;
+    public List<PKPlayer> players = new List<PKPlayer>();
+}
