@@ -94,12 +94,27 @@ public class JBController : MonoSingleton<JBController>
 		}
 	}
 
+	/// <summary>
+	/// The seat that draws gets the card dealt to it.
+	/// </summary>
 	public void OnPlit(JBPlayer player, int card)
 	{
+		if (this.players.ContainsKey(player.id))
+		{
+			this.players[player.id].OnDealtCard();
+		}
 	}
 
+	/// <summary>
+	/// Each seated hub opens its result with its player's hand.
+	/// </summary>
 	public void OnFinish()
 	{
+		foreach (JBHub jbhub in this.players.Values)
+		{
+			jbhub.result.gameObject.SetActive(true);
+			jbhub.result.OpenResult(MonoSingleton<JBGame>.Instance.getPKPlayerById(jbhub.userId).hand);
+		}
 	}
 
 	public List<JBHub> hubs;

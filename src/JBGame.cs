@@ -102,8 +102,15 @@ public class JBGame : MonoSingleton<JBGame>
 		}
 	}
 
+	/// <summary>
+	/// Ends the round: no more turns and no timer, then every seat shows its hand.
+	/// </summary>
 	private void onNormalFinish()
 	{
+		this.isPlaying = false;
+		this.isCounting = false;
+		MonoSingleton<JBController>.Instance.OnEndTurn(this.waitingForPlayer);
+		MonoSingleton<JBController>.Instance.OnFinish();
 	}
 
 	private void onFinish()

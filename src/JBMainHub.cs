@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Takes all seat behaviour from JBHub; its Start and Update add nothing.
+/// The player's seat: all seat behaviour from JBHub, plus the Draw and Stand buttons.
 /// </summary>
 public class JBMainHub : JBHub
 {
@@ -11,5 +11,15 @@ public class JBMainHub : JBHub
 
 	private void Update()
 	{
+	}
+
+	public void OnDraw()
+	{
+		MonoSingleton<JBGame>.Instance.onPlit(this.userId, JBPlayer.JBPlitType.SPLT);
+	}
+
+	public void OnStand()
+	{
+		MonoSingleton<JBGame>.Instance.onPlit(this.userId, JBPlayer.JBPlitType.STAND);
 	}
 }

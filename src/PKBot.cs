@@ -225,7 +225,7 @@ public class PKBot : MonoBehaviour
             else
             {
                 // Without a draw, the bot folds 10% of the time (roll 0). Otherwise it acts with
-                // Doi_Mot as the threshold and no hole-card credit.
+                // Mot_Doi as the threshold and no hole-card credit.
                 int randomD = UnityEngine.Random.Range(0, 10);
                 if (randomD == 0)
                 {
@@ -233,7 +233,7 @@ public class PKBot : MonoBehaviour
                 }
                 else
                 {
-                    OnRaise((int)PK.PokerType.Doi_Mot, false);
+                    OnRaise((int)PK.PokerType.Mot_Doi, false);
                 }
             }
         }

@@ -38,7 +38,9 @@ public class PKPlayer : Player
         CALL,
         RAISE,
         ALLIN,
-        FOLD
+        FOLD,
+        FORCE_FOLD,
+        ERROR = -1
     }
 
     public enum PKRole

@@ -525,7 +525,7 @@ public class PokerGame : MonoSingleton<PokerGame>
     }
 
     /// <param name="isLeavingCase">nếu là trường hợp đặc biệt, khi thoát ngang qua lượt mình thì sẽ tiến hành thêm một cược nào đó</param>
-    public void setBetMoney(int playerID, long newBetMoney, int type, bool isLeavingCase)
+    public void setBetMoney(int playerID, long newBetMoney, int type, bool isLeavingCase = false)
     {
         try
         {

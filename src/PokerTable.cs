@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using FCore;
 
 /// <summary>
 /// Sets up the stakes from the player's buy-in, seats the player with bots and starts each hand.
