@@ -233,7 +233,7 @@ public class PK
         }
 
         // Four in a row ending at the bottom plus an Ace means the wheel; the Ace goes in
-        // result[4] as the low card.
+        // result[0] as the low card.
         if (count == 4 && checkArray[12] > 0)
         {
             for (int i = 3; i >= 0; i--)
@@ -251,7 +251,7 @@ public class PK
             {
                 if (getPokerName(arr[j]) == 12)
                 {
-                    result[4] = arr[j];
+                    result[0] = arr[j];
                     break;
                 }
             }
@@ -404,8 +404,9 @@ public class PK
             if (tmp != null)
             {
                 copyArray(tmp, highCards);
-                // Royal only when the straight starts with an Ace and the suit index is 0.
-                if (getPokerName(tmp[0]) == 12 && max == 0)
+                // Royal only when the straight's top card, the last one, is an Ace and the suit
+                // index is 0.
+                if (getPokerName(tmp[4]) == 12 && max == 0)
                 {
                     return PokerType.Thung_Pha_Sanh;
                 }

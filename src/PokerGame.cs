@@ -272,11 +272,10 @@ public class PokerGame : MonoSingleton<PokerGame>
             PKPlayer winner = null;
             foreach (var player in players)
             {
-                // money is overwritten on every pass, so after the loop it holds the
-                // chipBetInMatch of the last player in the list, not a total of the pot.
-                money = player.chipBetInMatch;
+                // money adds up what the folded players put in; the winner also gets back their own.
                 if (player.betType == PKPlayer.PKBetType.FOLD)
                 {
+                    money += player.chipBetInMatch;
                     Debug.Log(player.nickname + " thua mất: " + player.chipBetInMatch + " quy đổi " + player.chipBetInMatch.ToString());
                     PokerManager.Instance.OnEndTurn(player, 0);
                 }
@@ -420,11 +419,10 @@ public class PokerGame : MonoSingleton<PokerGame>
                 long chip = player.chipBetInRound;
                 if (chip > 0)
                 {
-                    // A folded player who put in less than minMoney ends with a negative
-                    // chipBetInRound. chipBetInRound is no longer positive after this, so they are
-                    // skipped in later passes.
-                    chip = chip - minMoney;
-                    long tackChip = minMoney;
+                    // A folded player who put in less than minMoney gives only what they put in
+                    // and drops to 0, so they are skipped in later passes.
+                    long tackChip = Math.Min(chip, minMoney);
+                    chip = chip - tackChip;
 
                     player.chipBetInRound = chip;
                     potMoney += tackChip;
@@ -862,7 +860,7 @@ public class PokerGame : MonoSingleton<PokerGame>
 
     /// <summary>
     /// The hand ends after the river round (roundIndex 4), or otherwise when fewer than two players
-    /// have betType ERROR.
+    /// can still act, neither folded nor all-in.
     /// </summary>
     private bool isFinishMatch()
     {
@@ -873,7 +871,7 @@ public class PokerGame : MonoSingleton<PokerGame>
         int num = 0;
         foreach (var player in players)
         {
-            if (player.betType == PKPlayer.PKBetType.ERROR)
+            if (player.betType != PKPlayer.PKBetType.FOLD && player.betType != PKPlayer.PKBetType.ALLIN)
             {
                 num++;
             }

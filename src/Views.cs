@@ -374,6 +374,10 @@ public static class Views
         hub.status.models = new List<PKStatus.StatusModel>();
         foreach (PKStatus.Type type in Enum.GetValues(typeof(PKStatus.Type)))
         {
+            if (type == PKStatus.Type.PLAYER || type == PKStatus.Type.DEALER)
+            {
+                continue;
+            }
             hub.status.models.Add(new PKStatus.StatusModel { type = type, spr = Art(type.ToString()) });
         }
 

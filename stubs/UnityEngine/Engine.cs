@@ -329,7 +329,7 @@ namespace UnityEngine
                     var text = o.GetComponent<Text>();
                     if (text != null && text.text != "") lines.Add("  " + o.name + ": " + text.text);
                     var image = o.GetComponent<Image>();
-                    if (image != null && image.sprite != null) lines.Add("  " + o.name + ": " + image.sprite.name + (image.fillAmount < 1f ? " (fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + ")" : ""));
+                    if (image != null && image.sprite != null && image.fillAmount > 0f) lines.Add("  " + o.name + ": " + image.sprite.name + (image.fillAmount < 1f ? " (fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + ")" : ""));
                     var slider = o.GetComponent<Slider>();
                     if (slider != null) lines.Add("  " + o.name + ": " + slider.value.ToString(CultureInfo.InvariantCulture) + " in " + slider.minValue.ToString(CultureInfo.InvariantCulture) + ".." + slider.maxValue.ToString(CultureInfo.InvariantCulture));
                     var selectable = o.GetComponent<Selectable>();

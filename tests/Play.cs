@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game afresh for each test, with its own save folder, and drives it as a player does.
+/// </summary>
+public abstract class Play : IDisposable
+{
+    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+    protected Play()
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+        UnityEngine.Random.InitState(7);
+        Engine.SetViews(Views.All);
+        Engine.Reset();
+        Engine.LoadScene("Init");
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        Directory.Delete(dataPath, true);
+    }
+
+    /// <summary>
+    /// Presses a button and lets half a second of game time run, as the console does.
+    /// </summary>
+    protected void Click(string name)
+    {
+        Assert.Null(Engine.Click(name));
+        Engine.Run(0.5f);
+    }
+
+    protected static string Text(string name)
+    {
+        Text text = Engine.Find<Text>(name);
+        return text == null ? null : text.text;
+    }
+
+    /// <summary>
+    /// Guest login on Home, with the first-run daily reward dialog closed.
+    /// </summary>
+    protected void LoginAsGuest()
+    {
+        Click("PlayNow");
+        if (Engine.Find<DailyReward>("DailyReward") != null)
+        {
+            Click("Close");
+        }
+    }
+}
