@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class TableTests : Play
+{
+    PokerGame Game
+    {
+        get { return PokerGame.Instance; }
+    }
+
+    PKPlayer Me
+    {
+        get { return Game.getPKPlayerById(0); }
+    }
+
+    void SitDown(long buyIn)
+    {
+        LoginAsGuest();
+        Click("PlayNow");
+        Assert.Null(Engine.Slide("Amount", buyIn));
+        Click("BuyIn");
+    }
+
+    /// <summary>
+    /// Runs game time in small steps until the condition holds.
+    /// </summary>
+    static void RunUntil(Func<bool> condition, float seconds = 120f)
+    {
+        for (float t = 0; t < seconds && !condition(); t += 0.1f)
+        {
+            Engine.Run(0.1f);
+        }
+        Assert.True(condition());
+    }
+
+    bool MyTurn()
+    {
+        return Game.isPlaying && Game.isCounting && Game.playerCurrent == 0 && Engine.Find<Button>("Fold") != null;
+    }
+
+    /// <summary>
+    /// Checks or calls on each of the player's turns until the hand is over.
+    /// </summary>
+    void CallDown()
+    {
+        while (true)
+        {
+            RunUntil(() => MyTurn() || !Game.isPlaying);
+            if (!Game.isPlaying)
+            {
+                return;
+            }
+            Click(Game.getMinBet() == 0 ? "Check" : "Call");
+        }
+    }
+
+    long TableChips()
+    {
+        return Game.getPlayers().Sum(p => p.money + p.chipBetInMatch);
+    }
+
+    [Fact]
+    public void TableSeatsThePlayerWithBotsAndDealsAHand()
+    {
+        SitDown(50000);
+        Assert.Equal(UserProfile.Instance.getNickname(), Text("Name0"));
+        Assert.Equal("50,000", Text("Chips0"));
+        string[] names = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/Config/Name.txt")).Split();
+        for (int i = 1; i <= 4; i++)
+        {
+            Assert.Contains(Text("Name" + i), names);
+            Assert.StartsWith("Image/Avatar/", Engine.Find<Image>("Avatar" + i).sprite.name);
+            Assert.Equal(UIHelper.ParseMoney(Game.getPKPlayerById(i).money), Text("Chips" + i));
+        }
+        Assert.False(Game.isPlaying);
+
+        Engine.Run(6f);
+        Assert.True(Game.isPlaying);
+        Assert.NotNull(Engine.Find<Image>("Dealer0"));
+        Assert.Equal("SMALL_BLIND", Engine.Find<Image>("Badge1").sprite.name);
+        Assert.Equal("BIG_BLIND", Engine.Find<Image>("Badge2").sprite.name);
+        Assert.Equal(5000, Game.getPKPlayerById(1).chipBetInRound);
+        Assert.Equal(10000, Game.getPKPlayerById(2).chipBetInRound);
+        Assert.Equal("10,000", Text("BetChips2"));
+        Assert.All(Game.getPlayers(), p => Assert.Equal(2, p.hand.Count));
+        Assert.Equal("Cards/" + (Me.hand[0] / 4 + 1) + "_" + Me.hand[0] % 4, Engine.Find<Image>("Hole1").sprite.name);
+        Assert.Equal("Cards/" + (Me.hand[1] / 4 + 1) + "_" + Me.hand[1] % 4, Engine.Find<Image>("Hole2").sprite.name);
+        PK.PokerType type = PK.giveMeMyBestCards(new int[2], Me.hand.ToArray());
+        Assert.Equal(PK.getCardTypeByType(type), Text("HandType"));
+        float fill = Engine.Find<PKTimer>("Timer" + Game.playerCurrent).imgBorder.fillAmount;
+        Assert.InRange(fill, 0.01f, 0.99f);
+    }
+
+    [Fact]
+    public void BotsActOnTheirTurnsAndTheirSeatsShowIt()
+    {
+        SitDown(50000);
+        var output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        PKPlayer bot = null;
+        try
+        {
+            RunUntil(() => (bot = Game.getPlayers().FirstOrDefault(p => p.id != 0 && p.lastBetType != PKPlayer.PKBetType.NONE)) != null);
+            Engine.Run(0.2f);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Equal(bot.lastBetType.ToString(), Engine.Find<Image>("Badge" + bot.id).sprite.name);
+        Assert.Equal(UIHelper.ParseMoney(bot.money), Text("Chips" + bot.id));
+        if (bot.chipBetInRound > 0)
+        {
+            Assert.Equal(UIHelper.ParseMoney(bot.chipBetInRound), Text("BetChips" + bot.id));
+        }
+        Assert.Contains("sound: Sounds/" + bot.lastBetType, output.ToString());
+    }
+
+    [Fact]
+    public void PlayerActsOnceWithEachControl()
+    {
+        SitDown(1000000);
+        var done = new List<string>();
+        while (done.Count < 5)
+        {
+            RunUntil(MyTurn, 300);
+            long money = Me.money;
+            long call = Game.getMinBet();
+            if (!done.Contains("Call") && call > 0)
+            {
+                Assert.Equal("CALL " + call, Text("CallChips"));
+                Assert.Null(Engine.Find<Button>("Check"));
+                Click("Call");
+                Assert.Equal(PKPlayer.PKBetType.CALL, Me.lastBetType);
+                Assert.Equal(money - call, Me.money);
+                done.Add("Call");
+            }
+            else if (!done.Contains("Check") && call == 0)
+            {
+                Assert.Null(Engine.Find<Button>("Call"));
+                Click("Check");
+                Assert.Equal(PKPlayer.PKBetType.CHECK, Me.lastBetType);
+                Assert.Equal(money, Me.money);
+                done.Add("Check");
+            }
+            else if (!done.Contains("Suggest1"))
+            {
+                long raise = Game.getMinRaise();
+                Assert.Equal(UIHelper.ParseMoney(raise), Text("SuggestChips1"));
+                Click("Suggest1");
+                Assert.Equal(PKPlayer.PKBetType.RAISE, Me.lastBetType);
+                Assert.Equal(money - raise, Me.money);
+                done.Add("Suggest1");
+            }
+            else if (!done.Contains("RaiseBet"))
+            {
+                Click("Raise");
+                long max = Game.getMaxRaise();
+                Assert.Null(Engine.Slide("RaiseSlider", max));
+                Assert.Equal(UIHelper.ParseMoney(max), Text("RaiseChips"));
+                Click("RaiseBet");
+                Assert.Null(Engine.Find<Slider>("RaiseSlider"));
+                Assert.Equal(PKPlayer.PKBetType.ALLIN, Me.lastBetType);
+                done.Add("RaiseBet");
+            }
+            else
+            {
+                Click("Fold");
+                Assert.Equal(PKPlayer.PKBetType.FOLD, Me.lastBetType);
+                Assert.Equal(money, Me.money);
+                done.Add("Fold");
+            }
+            Assert.Null(Engine.Find<Button>("Fold"));
+        }
+    }
+
+    [Fact]
+    public void TurnTimerChecksOrFoldsThePlayer()
+    {
+        SitDown(1000000);
+        RunUntil(MyTurn);
+        Assert.True(Game.getMinBet() > 0);
+        Engine.Run(10.5f);
+        Assert.Equal(PKPlayer.PKBetType.FOLD, Me.betType);
+
+        RunUntil(() => MyTurn() && Game.getMinBet() == 0, 300);
+        Engine.Run(10.5f);
+        Assert.Equal(PKPlayer.PKBetType.CHECK, Me.lastBetType);
+    }
+}
