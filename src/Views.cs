@@ -315,7 +315,7 @@ public static class Views
         Press("Menu", pokerScene.transform, pokerScene, nameof(PokerScene.OnClickMenu), -600, 320);
         Part<PokerTable>("PokerTable", scene);
 
-        GameObject chip = Node("ChipItem");
+        GameObject chip = Picture("ChipItem", null, Art("chip")).gameObject;
         GameObject cardBack = Picture("CardBack", null, Art("CardBack")).gameObject;
 
         PokerManager manager = Part<PokerManager>("PokerManager", scene);

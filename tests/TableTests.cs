@@ -59,6 +59,22 @@ public class TableTests : Play
         }
     }
 
+    /// <summary>
+    /// Checks or calls on each of the player's turns until the condition holds.
+    /// </summary>
+    void PlayUntil(Func<bool> condition, float seconds = 600f)
+    {
+        for (float t = 0; t < seconds && !condition(); t += 0.1f)
+        {
+            if (MyTurn())
+            {
+                Assert.Null(Engine.Click(Game.getMinBet() == 0 ? "Check" : "Call"));
+            }
+            Engine.Run(0.1f);
+        }
+        Assert.True(condition());
+    }
+
     long TableChips()
     {
         return Game.getPlayers().Sum(p => p.money + p.chipBetInMatch);
@@ -192,5 +208,87 @@ public class TableTests : Play
         RunUntil(() => MyTurn() && Game.getMinBet() == 0, 300);
         Engine.Run(10.5f);
         Assert.Equal(PKPlayer.PKBetType.CHECK, Me.lastBetType);
+    }
+
+    [Fact]
+    public void HandGoesThroughFlopTurnAndRiverToAShowdown()
+    {
+        SitDown(1000000);
+        long chips = 0;
+        var boards = new List<int>();
+        while (true)
+        {
+            RunUntil(() => Game.isPlaying, 60);
+            chips = TableChips();
+            while (Game.isPlaying)
+            {
+                RunUntil(() => MyTurn() || !Game.isPlaying);
+                boards.Add(Game.getCommunityCards().Count);
+                if (Game.isPlaying)
+                {
+                    Click(Game.getMinBet() == 0 ? "Check" : "Call");
+                }
+            }
+            if (Game.getCommunityCards().Count == 5 && Game.getPlayers().Count(p => p.betType != PKPlayer.PKBetType.FOLD) > 1)
+            {
+                break;
+            }
+        }
+        Assert.Contains(3, boards);
+        Assert.Contains(4, boards);
+        Assert.Equal(chips, Game.getPlayers().Sum(p => p.money) + Game.getPotList().Sum(p => p.getMoney() - p.getMoney() / p.getWinPlayers().Count * p.getWinPlayers().Count));
+
+        Engine.Run(0.8f);
+        List<PKPlayer> winners = Game.getPlayers().Where(p => p.winMoney > 0).ToList();
+        Assert.NotEmpty(winners);
+        foreach (PKPlayer p in Game.getPlayers().Where(p => p.betType != PKPlayer.PKBetType.FOLD))
+        {
+            Assert.Equal(PK.getCardTypeByType((PK.PokerType)p.cardType), Text("ShownType" + p.id));
+        }
+        foreach (PKPot pot in Game.getPotList())
+        {
+            PKPlayer best = pot.getWinPlayers()[0];
+            foreach (PKPlayer p in pot.getUserInPots())
+            {
+                Assert.True(p.cardType > best.cardType || (p.cardType == best.cardType && PK.comparePokerGroup(best.bestCardHands, p.bestCardHands) >= 0));
+            }
+        }
+        Assert.NotNull(Engine.Find<Text>("WinnerBanner" + winners[0].id));
+        Assert.Equal("+ " + UIHelper.ParseMoney(winners[0].winMoney), Text("Won" + winners[0].id));
+        Assert.NotNull(Engine.Find<Image>("ChipItem"));
+        int[] best5 = new int[5];
+        Assert.Equal(PK.getCardTypeByType(PK.giveMeMyBestCards(best5, Me.hand.Concat(Game.getCommunityCards()).ToArray())), Text("HandType"));
+    }
+
+    [Fact]
+    public void NextHandsMoveTheDealerAndSeatOnlyPlayersWithChips()
+    {
+        LoginAsGuest();
+        Engine.Quit();
+        string file = Path.Combine(dataPath, "user.json");
+        UserInfo user = JsonUtility.FromJson<UserInfo>(File.ReadAllText(file));
+        user.money = 10000;
+        File.WriteAllText(file, JsonUtility.ToJson(user));
+        Engine.Reset();
+        Engine.LoadScene("Init");
+        SitDown(5000);
+        Assert.Equal(5000, UserProfile.Instance.getMoney());
+
+        RunUntil(() => Game.isPlaying);
+        Assert.NotNull(Engine.Find<Image>("Dealer0"));
+        PlayUntil(() => !Game.isPlaying);
+        PlayUntil(() => Game.isPlaying);
+        Assert.Null(Engine.Find<Image>("Dealer0"));
+        Assert.NotNull(Engine.Find<Image>("Dealer" + Game.getPlayers().Where(p => p.id > 0).Min(p => p.id)));
+
+        PlayUntil(() => Text("Notice") == "Auto Buyin 5000");
+        Assert.Equal(0, UserProfile.Instance.getMoney());
+        Assert.Equal(5000, Me.money);
+        Assert.True(Game.getPlayers().Count < 5);
+        Assert.All(Game.getPlayers(), p => Assert.True(p.money > 0));
+
+        PlayUntil(() => Text("Content") == "Not enough money!");
+        Assert.Null(Me);
+        Assert.Null(Text("Name0"));
     }
 }
