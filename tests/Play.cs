@@ -25,7 +25,10 @@ public abstract class Play : IDisposable
     public void Dispose()
     {
         Engine.Reset();
-        Directory.Delete(dataPath, true);
+        if (Directory.Exists(dataPath))
+        {
+            Directory.Delete(dataPath, true);
+        }
     }
 
     /// <summary>

@@ -291,4 +291,89 @@ public class TableTests : Play
         Assert.Null(Me);
         Assert.Null(Text("Name0"));
     }
+
+    [Fact]
+    public void MenuQuitsToHomeWithTheChipsOrStays()
+    {
+        SitDown(50000);
+        Click("Menu");
+        Click("Help");
+        Assert.Equal("Comming soon", Text("Notice"));
+        Click("Menu");
+        Click("CardType");
+        Assert.StartsWith("Royal Flush", Text("CardTypes"));
+        Click("Close");
+        Assert.Null(Text("CardTypes"));
+
+        Click("Menu");
+        Click("Home");
+        Assert.Equal("Are you sure want to quit?", Text("Content"));
+        Click("No");
+        Assert.NotNull(Engine.Find<PokerScene>("PokerScene"));
+
+        Click("Home");
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            Click("Yes");
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Contains("interstitial", output.ToString());
+        Assert.NotNull(Engine.Find<HomeScene>("HomeScene"));
+        Assert.Equal("2,000,000", Text("Money"));
+    }
+
+    [Fact]
+    public void SeatInfoShowsThatPlayer()
+    {
+        SitDown(50000);
+        Click("Seat2");
+        PKPlayer bot = Game.getPKPlayerById(2);
+        Assert.Equal(bot.nickname, Text("NickName"));
+        Assert.Equal(bot.money.ToString(), Text("Money"));
+        Assert.Equal(bot.avartar, Engine.Find<Image>("Avatar").sprite.name);
+    }
+
+    [Fact]
+    public void ChestsCountHandsAndWinsAndPayWhenComplete()
+    {
+        SitDown(1000000);
+        Assert.Null(Text("ChestReady"));
+        RunUntil(() => Game.isPlaying);
+        Assert.Equal("ready", Text("ChestReady"));
+        Click("Chest");
+        ChestItem[] rows = { Engine.Find<ChestItem>("ChestRow#1"), Engine.Find<ChestItem>("ChestRow#2"), Engine.Find<ChestItem>("ChestRow#3"), Engine.Find<ChestItem>("ChestRow#4"), Engine.Find<ChestItem>("ChestRow#5") };
+        Assert.Equal(new[] { "Log in today", "Play 5 hands", "Play 5 minutes", "Win 3 hands" }, rows.Where(r => r != null).Select(r => r.data.Name).Distinct().OrderBy(n => n).ToArray());
+        int login = Array.FindIndex(rows, r => r != null && r.data.Name == "Log in today") + 1;
+        int hands = Array.FindIndex(rows, r => r != null && r.data.Name == "Play 5 hands") + 1;
+        Assert.Equal(1, Engine.Find<ChestItem>("ChestRow#" + hands).data.Current);
+
+        long money = UserProfile.Instance.getMoney();
+        Click("Reward#" + hands);
+        Assert.Equal("Please complete the reward's condition.", Text("Content"));
+        Click("OK");
+        Click("Reward#" + login);
+        Assert.Equal("Yes! This reward is your.", Text("Content"));
+        Assert.Equal(money + 3000, UserProfile.Instance.getMoney());
+        Click("OK");
+        Assert.True(rows[login - 1] == null);
+        Click("Close");
+
+        PlayUntil(() => Chest.Instance.datas.datas.Any(c => c.Type == (int)ChestType.PLAY_WIN && c.Current > 0), 3000);
+
+        Click("Chest");
+        ChestItem timeChest = Enumerable.Range(1, 5).Select(i => Engine.Find<ChestItem>("ChestRow#" + i)).First(r => r != null && r.data.Type == (int)ChestType.CHEST_1);
+        Assert.Matches("^[0-9]+:[0-9]+$", timeChest.txtTxtTime.text);
+        Engine.Run(300f);
+        Assert.Equal("0:0", timeChest.txtTxtTime.text);
+        Assert.True(timeChest.panelHighLight.activeSelf);
+        money = UserProfile.Instance.getMoney();
+        Click("Reward#" + (Enumerable.Range(1, 5).First(i => Engine.Find<ChestItem>("ChestRow#" + i) == timeChest)));
+        Assert.Equal(money + 5000, UserProfile.Instance.getMoney());
+    }
 }
