@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Facebook.Unity;
 using UnityEngine;
@@ -7,38 +6,6 @@ using Xunit;
 
 public class HomeTests : Play
 {
-    /// <summary>
-    /// Starts the next run of the game with the balance of the saved profile changed.
-    /// </summary>
-    void NextRunWithGold(long gold)
-    {
-        LoginAsGuest();
-        Engine.Quit();
-        string file = Path.Combine(dataPath, "user.json");
-        UserInfo user = JsonUtility.FromJson<UserInfo>(File.ReadAllText(file));
-        user.money = gold;
-        File.WriteAllText(file, JsonUtility.ToJson(user));
-        Engine.Reset();
-        Engine.LoadScene("Init");
-        LoginAsGuest();
-    }
-
-    static string Printed(Action action)
-    {
-        TextWriter console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return output.ToString();
-    }
-
     [Fact]
     public void InfoShowsTheProfileAndItsAvatarCanBeChanged()
     {

@@ -40,6 +40,38 @@ public abstract class Play : IDisposable
         Engine.Run(0.5f);
     }
 
+    /// <summary>
+    /// Starts the next run of the game with the balance of the saved profile changed.
+    /// </summary>
+    protected void NextRunWithGold(long gold)
+    {
+        LoginAsGuest();
+        Engine.Quit();
+        string file = Path.Combine(dataPath, "user.json");
+        UserInfo user = JsonUtility.FromJson<UserInfo>(File.ReadAllText(file));
+        user.money = gold;
+        File.WriteAllText(file, JsonUtility.ToJson(user));
+        Engine.Reset();
+        Engine.LoadScene("Init");
+        LoginAsGuest();
+    }
+
+    protected static string Printed(Action action)
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     protected static string Text(string name)
     {
         Text text = Engine.Find<Text>(name);

@@ -20,7 +20,10 @@ public class TableTests : Play
 
     void SitDown(long buyIn)
     {
-        LoginAsGuest();
+        if (Engine.Find<HomeScene>("HomeScene") == null)
+        {
+            LoginAsGuest();
+        }
         Click("PlayNow");
         Assert.Null(Engine.Slide("Amount", buyIn));
         Click("BuyIn");
@@ -116,26 +119,19 @@ public class TableTests : Play
     public void BotsActOnTheirTurnsAndTheirSeatsShowIt()
     {
         SitDown(50000);
-        var output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
         PKPlayer bot = null;
-        try
+        string printed = Printed(() =>
         {
             RunUntil(() => (bot = Game.getPlayers().FirstOrDefault(p => p.id != 0 && p.lastBetType != PKPlayer.PKBetType.NONE)) != null);
             Engine.Run(0.2f);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        });
         Assert.Equal(bot.lastBetType.ToString(), Engine.Find<Image>("Badge" + bot.id).sprite.name);
         Assert.Equal(UIHelper.ParseMoney(bot.money), Text("Chips" + bot.id));
         if (bot.chipBetInRound > 0)
         {
             Assert.Equal(UIHelper.ParseMoney(bot.chipBetInRound), Text("BetChips" + bot.id));
         }
-        Assert.Contains("sound: Sounds/" + bot.lastBetType, output.ToString());
+        Assert.Contains("sound: Sounds/" + bot.lastBetType, printed);
     }
 
     [Fact]
@@ -263,14 +259,7 @@ public class TableTests : Play
     [Fact]
     public void NextHandsMoveTheDealerAndSeatOnlyPlayersWithChips()
     {
-        LoginAsGuest();
-        Engine.Quit();
-        string file = Path.Combine(dataPath, "user.json");
-        UserInfo user = JsonUtility.FromJson<UserInfo>(File.ReadAllText(file));
-        user.money = 10000;
-        File.WriteAllText(file, JsonUtility.ToJson(user));
-        Engine.Reset();
-        Engine.LoadScene("Init");
+        NextRunWithGold(10000);
         SitDown(5000);
         Assert.Equal(5000, UserProfile.Instance.getMoney());
 
@@ -312,18 +301,7 @@ public class TableTests : Play
         Assert.NotNull(Engine.Find<PokerScene>("PokerScene"));
 
         Click("Home");
-        TextWriter console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            Click("Yes");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("interstitial", output.ToString());
+        Assert.Contains("interstitial", Printed(() => Click("Yes")));
         Assert.NotNull(Engine.Find<HomeScene>("HomeScene"));
         Assert.Equal("2,000,000", Text("Money"));
     }
