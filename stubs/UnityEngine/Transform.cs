@@ -16,7 +16,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         public Transform root
@@ -37,12 +36,6 @@ namespace UnityEngine
         {
             get { return euler; }
             set { euler = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return localEulerAngles; }
-            set { localEulerAngles = value; }
         }
 
         public Quaternion rotation
@@ -115,11 +108,6 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ")";
-        }
     }
 
     public struct Vector3
@@ -164,11 +152,6 @@ namespace UnityEngine
         {
             return a + (b - a) * t;
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
-        }
     }
 
     public struct Quaternion
@@ -204,22 +187,12 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static float Max(float a, float b)
-        {
-            return Math.Max(a, b);
-        }
-
         public static int Max(int a, int b)
         {
             return Math.Max(a, b);
         }
 
         public static float Min(float a, float b)
-        {
-            return Math.Min(a, b);
-        }
-
-        public static int Min(int a, int b)
         {
             return Math.Min(a, b);
         }
