@@ -261,14 +261,6 @@ namespace UnityEngine
             Engine.Step(co);
             return co;
         }
-
-        public void StopAllCoroutines()
-        {
-            foreach (var co in Engine.coroutines)
-            {
-                if (co.owner == this) co.done = true;
-            }
-        }
     }
 
     [AttributeUsage(AttributeTargets.Method)]
