@@ -47,22 +47,6 @@ public class TableTests : Play
     }
 
     /// <summary>
-    /// Checks or calls on each of the player's turns until the hand is over.
-    /// </summary>
-    void CallDown()
-    {
-        while (true)
-        {
-            RunUntil(() => MyTurn() || !Game.isPlaying);
-            if (!Game.isPlaying)
-            {
-                return;
-            }
-            Click(Game.getMinBet() == 0 ? "Check" : "Call");
-        }
-    }
-
-    /// <summary>
     /// Checks or calls on each of the player's turns until the condition holds.
     /// </summary>
     void PlayUntil(Func<bool> condition, float seconds = 600f)
