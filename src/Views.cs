@@ -111,7 +111,6 @@ public static class Views
     {
         Transform scene = Node("Init").transform;
         InitScene init = Part<InitScene>("InitScene", scene);
-        Label("Title", init.transform, "Texas Hold'em Offline");
         Press("PlayNow", init.transform, init, nameof(InitScene.OnClickPlayNow), 0, -100);
         Press("Facebook", init.transform, init, nameof(InitScene.OnClickFb), 0, -200);
 
@@ -122,7 +121,7 @@ public static class Views
         manager.loading = Part<Loading>("Loading", manager.transform, false);
         Label("LoadingText", manager.loading.transform, "Loading...");
 
-        Part<FacebookScript>("FacebookScript", scene).InviteLink = "https://example.com/holdem-offline";
+        Part<FacebookScript>("FacebookScript", scene).InviteLink = "https://play.google.com/store/apps/details?id=com.example.pokeroffline";
         return scene.gameObject;
     }
 
