@@ -168,7 +168,7 @@ public class Chest : MonoSingleton<Chest>
                 UserProfile.Instance.addMoney(chest.Money);
                 GameManager.Instance.ShowMessageBox("Yes! This reward is your.");
 
-                panelHighLight.SetActive(false);
+                panelHighLight.SetActive(chests.Count > 0);
                 return true;
             }
         }
@@ -268,7 +268,7 @@ public class Chest : MonoSingleton<Chest>
         List<ChestModel> timePl = new List<ChestModel>();
         foreach (ChestModel chest in datas.datas)
         {
-            if (chest.Type == (int)ChestType.PLAY_WIN)
+            if (chest.Type == (int)ChestType.CHEST_1)
             {
                 timePl.Add(chest);
             }

@@ -128,8 +128,14 @@ public class FacebookScript : MonoSingleton<FacebookScript>
     public void ScoreCallback(IGraphResult result)
     {
         Debug.Log("Score callback " + result.RawResult);
-        // Expects a "data" array whose entries each carry user.id and score.
+        // Expects a "data" array whose entries each carry user.id and score. A failed request
+        // has no such array and changes nothing.
         var dict = Json.Deserialize(result.RawResult) as Dictionary<string, object>;
+        if (dict == null || !dict.ContainsKey("data"))
+        {
+            Debug.Log(result.Error);
+            return;
+        }
         List<object> scoresList = (List<object>)dict["data"];
         foreach (object score in scoresList)
         {
@@ -139,10 +145,12 @@ public class FacebookScript : MonoSingleton<FacebookScript>
             string url = "https://graph.facebook.com/" + userId + "/picture?type=large";
             entry.Add(((Dictionary<string, object>)score)["score"].ToString());
             entry.Add(url);
-            // Dictionary.Add throws on an id already present, so PlayerDict must not already hold
-            // these users.
-            ListUserID.Add(userId);
-            PlayerDict.Add(userId, entry);
+            // A user already listed keeps one entry and gets the new score.
+            if (!PlayerDict.ContainsKey(userId))
+            {
+                ListUserID.Add(userId);
+            }
+            PlayerDict[userId] = entry;
 
         }
         DebugScore();

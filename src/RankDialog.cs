@@ -137,8 +137,14 @@ public class RankDialog : BaseDialog
         Debug.Log("Score callback " + result.RawResult);
         List<object> scoreArrays;
         // Expects an object whose "data" array holds entries with user.id, user.name and score. A
-        // missing key throws from the dictionary indexer.
-        Dictionary<string, object> rankDictionary = (Dictionary<string, object>)Json.Deserialize(result.RawResult);
+        // failed request, without that array, shows the local profile alone, as without a login.
+        Dictionary<string, object> rankDictionary = Json.Deserialize(result.RawResult) as Dictionary<string, object>;
+        if (rankDictionary == null || !rankDictionary.ContainsKey("data"))
+        {
+            LoadWithoutFB();
+            MonoSingleton<GameManager>.Instance.OnShowLoading(false);
+            return;
+        }
 
         scoreArrays = (List<object>)rankDictionary["data"];
 

@@ -122,6 +122,11 @@ public class UserProfile : MonoSingleton<UserProfile> {
 	public void SetAvatarUrl (string url) {
 		avatarUrl = url;
 		SaveUserInfo ();
+		if (avatarCallbacks != null) {
+			foreach (var item in avatarCallbacks) {
+				item ();
+			}
+		}
 	}
 	public string GetAvatarUrl () {
 		return avatarUrl;
@@ -234,9 +239,9 @@ public class UserProfile : MonoSingleton<UserProfile> {
 		SaveDailyReward dailyReward = null;
 		if (File.Exists (Application.persistentDataPath + "/dailyreward.savegame")) {
 			BinaryFormatter bf = new BinaryFormatter ();
-			FileStream file = File.Open (Application.persistentDataPath + "/dailyreward.savegame", FileMode.Open);
-			dailyReward = (SaveDailyReward) bf.Deserialize (file);
-			file.Close ();
+			using (FileStream file = File.Open (Application.persistentDataPath + "/dailyreward.savegame", FileMode.Open)) {
+				dailyReward = (SaveDailyReward) bf.Deserialize (file);
+			}
 		}
 		return dailyReward;
 	}

@@ -73,8 +73,8 @@ public class WheelCircle : MonoBehaviour
             {
                 case CircleState.INIT:
                     {
-                        // startCallback fires on every frame spent in INIT, not once.
-                        if (startCallback != null)
+                        // startCallback fires once, on the spin's first frame, while time is 0.
+                        if (startCallback != null && time == 0)
                         {
                             startCallback();
                         }

@@ -119,9 +119,10 @@ public class WheelDialog : BaseDialog
 
                 UpdateMoneyOnWheel();
             });
-            // Set after the listener is added, so a change here updates the bet text and the wheel
-            // labels.
+            // Set after the listener is added, which is then called as well, so the bet text and
+            // the wheel labels follow the slider even when its value stays the same.
             slider.value = slider.maxValue * 0.2f;
+            slider.onValueChanged.Invoke(slider.value);
         }
     }
 

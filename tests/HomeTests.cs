@@ -54,6 +54,19 @@ public class HomeTests : Play
         Assert.Equal("3,000,000", Text("Gold#1"));
         Assert.Equal("2", Text("Rank#2"));
         Assert.Equal("2,000,000", Text("Gold#2"));
+
+        FacebookScript facebook = FacebookScript.Instance;
+        facebook.GetScore();
+        facebook.GetPlayerScore();
+        Assert.Equal(new[] { "42", FB.LocalUserId }, facebook.ListUserID);
+        Assert.Equal("3000000", facebook.PlayerDict["42"][0]);
+
+        Click("Close");
+        FB.ApiFails = true;
+        Click("Rank");
+        Assert.Null(Text("LoadingText"));
+        Assert.Equal("1", Text("Rank"));
+        Assert.Equal("2,000,000", Text("Gold"));
     }
 
     [Fact]
@@ -61,6 +74,11 @@ public class HomeTests : Play
     {
         LoginAsGuest();
         Click("Wheel");
+        string bet = Text("BetGold");
+        Click("Close");
+        Click("Wheel");
+        Assert.Equal(bet, Text("BetGold"));
+        Assert.Equal(bet, Text("Slot2"));
         Assert.Null(Engine.Slide("Bet", 9));
         Assert.Equal("1,000", Text("BetGold"));
         Assert.Equal("5,000", Text("Slot7"));

@@ -327,6 +327,11 @@ public class TableTests : Play
         Click("Close");
 
         PlayUntil(() => Chest.Instance.datas.datas.Any(c => c.Type == (int)ChestType.PLAY_WIN && c.Current > 0), 3000);
+        ChestModel wins = Chest.Instance.datas.datas.First(c => c.Type == (int)ChestType.PLAY_WIN);
+        int won = wins.Current;
+        Chest.Instance.CheckTimePlay();
+        Assert.Equal(won, wins.Current);
+        Assert.True(Chest.Instance.datas.datas.First(c => c.Type == (int)ChestType.CHEST_1).Current > 0);
 
         Click("Chest");
         ChestItem timeChest = Enumerable.Range(1, 5).Select(i => Engine.Find<ChestItem>("ChestRow#" + i)).First(r => r != null && r.data.Type == (int)ChestType.CHEST_1);

@@ -1,7 +1,7 @@
 // Stand-in for the Facebook SDK (not its code): a sign-in stand-in. Login succeeds as one local
 // user unless a test makes it fail; FB.API keeps the scores posted to /me/scores and answers
-// /{app}/scores and /me/friends from them in the Graph API's JSON shape; sharing and invites print
-// what they were asked.
+// /{app}/scores and /me/friends from them in the Graph API's JSON shape, unless a test makes it
+// fail; sharing and invites print what they were asked.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,6 +61,11 @@ namespace Facebook.Unity
         public static bool LoginFails;
 
         /// <summary>
+        /// Set by a test to make the Graph requests fail, as with no network.
+        /// </summary>
+        public static bool ApiFails;
+
+        /// <summary>
         /// Scores by user id, with the user's name.
         /// </summary>
         public static readonly Dictionary<string, (string name, long score)> Scores = new Dictionary<string, (string name, long score)>();
@@ -70,6 +75,7 @@ namespace Facebook.Unity
         internal static void Reset()
         {
             LoginFails = false;
+            ApiFails = false;
             IsLoggedIn = false;
             Scores.Clear();
         }
@@ -100,9 +106,9 @@ namespace Facebook.Unity
         {
             var result = new Result();
             string path = query.Split('?')[0];
-            if (!IsLoggedIn)
+            if (!IsLoggedIn || ApiFails)
             {
-                result.Error = "Not logged in";
+                result.Error = ApiFails ? "Network error" : "Not logged in";
                 result.RawResult = "{}";
             }
             else if (method == HttpMethod.POST && path == "/me/scores")
