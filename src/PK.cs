@@ -404,9 +404,8 @@ public class PK
             if (tmp != null)
             {
                 copyArray(tmp, highCards);
-                // Royal only when the straight's top card, the last one, is an Ace and the suit
-                // index is 0.
-                if (getPokerName(tmp[4]) == 12 && max == 0)
+                // Royal when the straight's top card, the last one, is an Ace, in any suit.
+                if (getPokerName(tmp[4]) == 12)
                 {
                     return PokerType.Thung_Pha_Sanh;
                 }

@@ -37,8 +37,8 @@ public class PKPot
         return winPlayers;
     }
     /// <summary>
-    /// playerInGroup must be sorted by rank; the best player in this pot and everyone tied with
-    /// them are added as winners.
+    /// playerInGroup must be sorted by rank; the best player in this pot and everyone in this pot
+    /// tied with them are added as winners.
     /// </summary>
     public bool checkWinPlayer(List<PKPlayer> playerInGroup)
     {
@@ -53,7 +53,10 @@ public class PKPot
                     PKPlayer p = playerInGroup[j];
                     if (p.rank == player.rank)
                     {
-                        addWinPlayer(p);
+                        if (userInPots.Contains(p))
+                        {
+                            addWinPlayer(p);
+                        }
                     }
                     else
                     {

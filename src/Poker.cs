@@ -445,8 +445,8 @@ public class Poker
     }
 
     /// <summary>
-    /// Fills temp and ss by index while both lists are empty, which throws; the catch then returns
-    /// false.
+    /// Expects sorted input. Cards above KING count low (ACE as 1, PIG as 2) and go in front of the
+    /// other cards, in place of the top ones, before the straight check.
     /// </summary>
     public static bool hasStraightSpecial(List<int> bs, List<int> result)
     {
@@ -460,17 +460,17 @@ public class Poker
             {
                 if (nums[i] > KING)
                 {
-                    temp[k] = bs[i] - 52;
+                    temp.Add(bs[i] - 52);
                     k++;
                 }
             }
             int j = 0;
             for (int i = k - 1; i >= 0; i--)
             {
-                ss[j] = temp[i];
+                ss.Add(temp[i]);
                 j++;
             }
-            Array.Copy(bs.ToArray(), j - j, ss.ToArray(), j, ss.Count);
+            ss.AddRange(bs.GetRange(0, bs.Count - j));
             return hasStraight(ss, result);
         }
         catch (Exception)

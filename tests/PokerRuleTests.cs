@@ -111,6 +111,10 @@ public class PokerRuleTests : Play
         split.setUserInPots(new List<PKPlayer> { a, b, c });
         Assert.True(split.checkWinPlayer(group.getPlayers()));
         Assert.Equal(new[] { a, b }, split.getWinPlayers());
+        var sidePot = new PKPot();
+        sidePot.setUserInPots(new List<PKPlayer> { a, c });
+        Assert.True(sidePot.checkWinPlayer(group.getPlayers()));
+        Assert.Equal(new[] { a }, sidePot.getWinPlayers());
     }
 
     [Fact]

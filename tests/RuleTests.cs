@@ -19,6 +19,7 @@ public class RuleTests
 
     [Theory]
     [InlineData("As Ks Qs Js Ts 2c 3d", PK.PokerType.Thung_Pha_Sanh, "Ts Js Qs Ks As")]
+    [InlineData("Ah Kh Qh Jh Th 2c 3d", PK.PokerType.Thung_Pha_Sanh, "Th Jh Qh Kh Ah")]
     [InlineData("5h 6h 7h 8h 9h Kc 2d", PK.PokerType.Sanh_Dong_Chat, "5h 6h 7h 8h 9h")]
     [InlineData("9s 9c 9d 9h Kd 3c 2s", PK.PokerType.Tu_Qui, "9h 9d 9c 9s Kd")]
     [InlineData("Qs Qc Qd 4h 4s Ac 2d", PK.PokerType.Cu_Lu, "Qd Qc Qs 4h 4s")]
@@ -66,6 +67,14 @@ public class RuleTests
 
         var sameRanks = Ranks(13, 2, 13, 3, 14, 0, 9, 1, 7, 2, 5, 3, 3, 0);
         Assert.Equal(0, PKRule.comparePoker(Ranks(13, 0, 13, 1, 14, 2, 9, 3, 7, 0, 5, 1, 3, 2), sameRanks, order));
+    }
+
+    [Fact]
+    public void SpecialStraightCountsAceAndPigLow()
+    {
+        var result = new List<int>();
+        Assert.True(Poker.hasStraightSpecial(Ranks(3, 0, 4, 1, 5, 2, 9, 3, 11, 0, 14, 1, 15, 2), result));
+        Assert.Equal(new List<int> { 22, 17, 12, 10, 5 }, result);
     }
 
     /// <summary>
