@@ -205,7 +205,7 @@ public class PKBot : MonoBehaviour
             }
 
             countCards(cardNames, cardRates, array);
-            int maxRate = getMax(cardRates);
+            int maxRate = cardRates[getMax(cardRates)];
 
             List<int> arrStraight = new List<int>();
             countStraights(arrStraight, cardNames);
@@ -217,7 +217,7 @@ public class PKBot : MonoBehaviour
                 int type = UnityEngine.Random.Range(0, 10);
                 OnRaise(type, true);
             }
-            else if (arrStraight.Count >= 3)
+            else if (arrStraight.Count >= 2)
             {
                 int type = UnityEngine.Random.Range(0, 10);
                 OnRaise(type, true);
@@ -280,16 +280,14 @@ public class PKBot : MonoBehaviour
                     {
                         if (isHasHand)
                         {
-                            // The cast to long happens before the multiply, so the 2.5 to 3.5
-                            // factor is truncated to 2 or 3 times minRaise.
-                            long betAmoun = (long)minRaise * (long)(UnityEngine.Random.Range(2.5f, 3.5f));
+                            // 2.5 to 3.5 times minRaise.
+                            long betAmoun = (long)(minRaise * UnityEngine.Random.Range(2.5f, 3.5f));
 
                             PokerGame.Instance.setBetMoney(player.id, betAmoun, 3);
                         }
                         else
                         {
-                            // The factor 1 to 2.5 truncates to 1 or 2.
-                            long betAmoun = (long)minRaise * (long)(UnityEngine.Random.Range(1f, 2.5f));
+                            long betAmoun = (long)(minRaise * UnityEngine.Random.Range(1f, 2.5f));
                             PokerGame.Instance.setBetMoney(player.id, betAmoun, 3);
                         }
 
@@ -313,14 +311,14 @@ public class PKBot : MonoBehaviour
             {
                 if (isHasHand)
                 {
-                    // The factor 2.5 to 4.5 truncates to 2, 3 or 4 times minRaise.
-                    long betAmoun = (long)minRaise * (long)(UnityEngine.Random.Range(2.5f, 4.5f));
+                    // 2.5 to 4.5 times minRaise.
+                    long betAmoun = (long)(minRaise * UnityEngine.Random.Range(2.5f, 4.5f));
 
                     PokerGame.Instance.setBetMoney(player.id, betAmoun, 3);
                 }
                 else
                 {
-                    long betAmoun = (long)minRaise * (long)(UnityEngine.Random.Range(1f, 2.5f));
+                    long betAmoun = (long)(minRaise * UnityEngine.Random.Range(1f, 2.5f));
                     PokerGame.Instance.setBetMoney(player.id, betAmoun, 3);
                 }
 

@@ -93,8 +93,8 @@ public class PokerTable : MonoSingleton<PokerTable>
     IEnumerator OnCountingStart()
     {
         yield return new WaitForSeconds(3f);
-        // count is read before the bots are added, so the start check below uses the count from
-        // before topping up.
+        // count is read before the bots are added; the start check below counts again after
+        // topping up.
         int count = PokerGame.Instance.getPlayers().Count;
         if (count < 5)
         {
@@ -108,7 +108,7 @@ public class PokerTable : MonoSingleton<PokerTable>
             }
         }
 
-        if (count > 1)
+        if (PokerGame.Instance.getPlayers().Count > 1)
         {
             PokerGame.Instance.startGame();
             Chest.Instance.OnUpDatePlayMatch();

@@ -118,6 +118,46 @@ public class TableTests : Play
         Assert.Contains("sound: Sounds/" + bot.lastBetType, printed);
     }
 
+    /// <summary>
+    /// At a bot's next turn on the flop, gives it two hole cards and three board cards, with a first
+    /// roll of 0: a bot with a draw then raises, and one without folds.
+    /// </summary>
+    PKPlayer.PKBetType BotOnTheFlop(params int[] cards)
+    {
+        PlayUntil(() => Game.isCounting && Game.getRoundIndex() == 1 && Game.playerCurrent != 0 && Game.timeRemain > Game.getTimeOut() - 0.5f);
+        PKPlayer bot = Game.getPKPlayerById(Game.playerCurrent);
+        bot.hand.Clear();
+        bot.hand.AddRange(cards.Take(2));
+        Game.getCommunityCards().Clear();
+        Game.getCommunityCards().AddRange(cards.Skip(2));
+        UnityEngine.Random.InitState(Enumerable.Range(0, 100).First(seed => new System.Random(seed).Next(0, 10) == 0));
+        RunUntil(() => Game.playerCurrent != bot.id || !Game.isPlaying, 10);
+        return bot.lastBetType;
+    }
+
+    [Fact]
+    public void BotsRaiseOnAFlushOrAStraightDraw()
+    {
+        SitDown(1000000);
+        Assert.Equal(PKPlayer.PKBetType.RAISE, BotOnTheFlop(0, 28, 44, 13, 38));
+        Assert.Equal(PKPlayer.PKBetType.RAISE, BotOnTheFlop(13, 18, 23, 44, 0));
+    }
+
+    [Fact]
+    public void ALonePlayerGetsBotsAndTheHandStarts()
+    {
+        SitDown(50000);
+        foreach (PKPlayer bot in Game.getPlayers().Where(p => p.id != 0).ToList())
+        {
+            Game.getPlayers().Remove(bot);
+            PokerManager.Instance.players[bot.id].OnLeaveTable(bot);
+            PokerManager.Instance.players.Remove(bot.id);
+        }
+        UnityEngine.Random.InitState(Enumerable.Range(0, 100).First(seed => new System.Random(seed).Next(0, 4) > 0));
+        RunUntil(() => Game.isPlaying, 10);
+        Assert.True(Game.getPlayers().Count > 1);
+    }
+
     [Fact]
     public void PlayerActsOnceWithEachControl()
     {
