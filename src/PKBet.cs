@@ -70,9 +70,10 @@ public class PKBet : MonoBehaviour
 
 	public void Clear()
 	{
-		// Zeroes the running total; the panel ends hidden.
+		// Zeroes the running total and its text; the panel ends hidden.
 		this.money = 0L;
 		this.ParseMoney(this.money);
+		this.txtMoney.text = UIHelper.ParseMoney(this.money);
 		this.panel.SetActive(false);
 	}
 

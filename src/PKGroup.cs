@@ -66,10 +66,9 @@ public class PKGroup
                     break;
             }
         }
+        // Refills the same list object, so references held from getPlayers() see the new order.
         players.Clear();
-        // Replaces the list object, so references held from getPlayers() before the sort no longer
-        // see the new order.
-        players = new List<PKPlayer>(playerss);
+        players.AddRange(playerss);
     }
 
     public void onNewGame()

@@ -74,9 +74,8 @@ public class PKInfo : MonoBehaviour
 		txtAddMoney.text = "+ " + UIHelper.ParseMoney(money);
 		txtAddMoney.transform.parent.DOLocalMoveY(txtAddMoney.transform.parent.localPosition.y + 150f, 2f).OnComplete(() => {
 			txtAddMoney.transform.parent.gameObject.SetActive(false);
-			// This resets using the text's own local position, not the parent's. The next call
-			// sets y to 0 again anyway.
-			txtAddMoney.transform.parent.localPosition = new Vector3(txtAddMoney.transform.localPosition.x, txtAddMoney.transform.localPosition.y + 150f);
+			// Keeps the parent's own x. The next call sets y to 0 again anyway.
+			txtAddMoney.transform.parent.localPosition = new Vector3(txtAddMoney.transform.parent.localPosition.x, txtAddMoney.transform.localPosition.y + 150f);
 		});
 	}
 }

@@ -136,7 +136,7 @@ public class PokerGame : MonoSingleton<PokerGame>
 
     /// <summary>
     /// Starts a hand: reset the deck, pots and groups, deal two cards each, post blinds, then give
-    /// the turn to the seat after the big blind. Any exception is swallowed, so a failure leaves
+    /// the turn to the seat after the big blind. Any exception is logged, and a failure leaves
     /// isPlaying false.
     /// </summary>
     public void startGame()
@@ -174,7 +174,7 @@ public class PokerGame : MonoSingleton<PokerGame>
             List<PKPlayer> roles = updatePlayerRole();
             // Blinds are posted only when updatePlayerRole returns two roles, which needs at least
             // two players. With fewer, waitingForPlayer stays unset and the countdown below throws
-            // into the empty catch.
+            // into the catch.
             if (roles.Count == 2)
             {
                 Debug.Log("SB: " + roles[0].nickname);
@@ -202,9 +202,9 @@ public class PokerGame : MonoSingleton<PokerGame>
             countDownForPlayer(waitingForPlayer, (float)players.Count * 0.1f * 2);
             isPlaying = true;
         }
-        catch (Exception)
+        catch (Exception e)
         {
-
+            Debug.LogError("startGame " + e);
         }
         finally
         {
@@ -808,9 +808,9 @@ public class PokerGame : MonoSingleton<PokerGame>
                     isWinner = true;
                     for (int i = 0; i < pot.getWinPlayers().Count; i++)
                     {
-                        // Integer division, so the remainder is never paid out. For example, 101
-                        // split between two winners pays 50 each and leaves 1.
-                        long money = pot.getMoney() / pot.getWinPlayers().Count;
+                        // Integer division; the first winner also gets the remainder. For example,
+                        // 101 split between two winners pays 51 and 50.
+                        long money = pot.getMoney() / pot.getWinPlayers().Count + (i == 0 ? pot.getMoney() % pot.getWinPlayers().Count : 0);
                         pot.getWinPlayers()[i].winMoney = money; //set chỉ cho hiển thị, không cần quy đổi
                         pot.getWinPlayers()[i].money += money; //qui đổi
                         Debug.Log("--- User: " + pot.getWinPlayers()[i].nickname + " win: " + money + " số chip hiện tại: " + pot.getWinPlayers()[i].money);

@@ -90,7 +90,7 @@ public class PokerRuleTests : Play
         }
         Assert.False(game.isPlaying);
         Assert.Equal(5, game.getCommunityCards().Count);
-        Assert.Equal(7000, players.Sum(p => p.money) + game.getPotList().Sum(p => p.getMoney() % p.getWinPlayers().Count));
+        Assert.Equal(7000, players.Sum(p => p.money));
         PKPot pot = game.getPotList()[0];
         Assert.Equal(3000, pot.getMoney());
         foreach (PKPlayer winner in pot.getWinPlayers())

@@ -256,7 +256,7 @@ public class TableTests : Play
         }
         Assert.Contains(3, boards);
         Assert.Contains(4, boards);
-        Assert.Equal(chips, Game.getPlayers().Sum(p => p.money) + Game.getPotList().Sum(p => p.getMoney() - p.getMoney() / p.getWinPlayers().Count * p.getWinPlayers().Count));
+        Assert.Equal(chips, Game.getPlayers().Sum(p => p.money));
 
         Engine.Run(0.8f);
         List<PKPlayer> winners = Game.getPlayers().Where(p => p.winMoney > 0).ToList();
