@@ -82,7 +82,7 @@ public class HubInfo : MonoBehaviour
         txtAddMoney.transform.parent.DOLocalMoveY(txtAddMoney.transform.parent.localPosition.y + 150, 2f).OnComplete(() =>
         {
             txtAddMoney.transform.parent.gameObject.SetActive(false);
-            txtAddMoney.transform.parent.localPosition = new Vector3(txtAddMoney.transform.localPosition.x, txtAddMoney.transform.localPosition.y + 150);
+            txtAddMoney.transform.parent.localPosition = new Vector3(txtAddMoney.transform.parent.localPosition.x, txtAddMoney.transform.localPosition.y + 150);
         });
     }
 }

@@ -28,6 +28,8 @@ public class JB
 			{
 				return JB.JBType.FIVE;
 			}
+			pointResult = totalPoint;
+			return JB.JBType.POINT;
 		}
 		else
 		{

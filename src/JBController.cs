@@ -66,10 +66,10 @@ public class JBController : MonoSingleton<JBController>
 	private IEnumerator OnWaitingDealtCard()
 	{
 		// Two passes with one card per seat each, 0.1 s apart. Three seats give six cards over 0.6
-		// s.
+		// s. A copy of the seats is walked, so a player may leave between two cards.
 		for (int i = 0; i < 2; i++)
 		{
-			foreach (JBHub jbhub in this.players.Values)
+			foreach (JBHub jbhub in new List<JBHub>(this.players.Values))
 			{
 				jbhub.OnDealtCard();
 				yield return new WaitForSeconds(0.1f);

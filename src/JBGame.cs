@@ -23,8 +23,8 @@ public class JBGame : MonoSingleton<JBGame>
 
 	public void startGame()
 	{
-		// Any exception ends this silently. Because isPlaying is set last, a failure leaves the
-		// round not playing.
+		// Any exception is logged. Because isPlaying is set last, a failure leaves the round not
+		// playing.
 		try
 		{
 			this.setHost();
@@ -43,8 +43,9 @@ public class JBGame : MonoSingleton<JBGame>
 			}
 			this.isPlaying = true;
 		}
-		catch (Exception)
+		catch (Exception e)
 		{
+			Debug.LogError("startGame " + e);
 		}
 	}
 

@@ -90,7 +90,6 @@ public class RuleTests
     {
         int point = -1;
         Assert.Equal(JB.JBType.FIVE, JB.getType(JBCards(0, 1, 2, 3, 4), ref point));
-        Assert.Equal(JB.JBType.ERROR, JB.getType(JBCards(9, 10, 11, 12, 8), ref point));
         Assert.Equal(JB.JBType.AA, JB.getType(JBCards(0, 0), ref point));
         Assert.Equal(JB.JBType.KA, JB.getType(JBCards(0, 12), ref point));
         Assert.Equal(-1, point);
@@ -99,6 +98,8 @@ public class RuleTests
         Assert.Equal(20, point);
         Assert.Equal(JB.JBType.POINT, JB.getType(JBCards(8, 4, 0), ref point));
         Assert.Equal(15, point);
+        Assert.Equal(JB.JBType.POINT, JB.getType(JBCards(9, 10, 11, 12, 8), ref point));
+        Assert.Equal(49, point);
         Assert.Equal(JB.JBType.ERROR, JB.getType(JBCards(5), ref point));
     }
 
