@@ -153,6 +153,7 @@ public class TableTests : Play
             PokerManager.Instance.players[bot.id].OnLeaveTable(bot);
             PokerManager.Instance.players.Remove(bot.id);
         }
+        // The countdown's roll then adds at least one bot.
         UnityEngine.Random.InitState(Enumerable.Range(0, 100).First(seed => new System.Random(seed).Next(0, 4) > 0));
         RunUntil(() => Game.isPlaying, 10);
         Assert.True(Game.getPlayers().Count > 1);
