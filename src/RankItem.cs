@@ -12,6 +12,7 @@ public class RankItem : MonoBehaviour
     public Image avatar;
     public Text txtName;
     public Text txtMoney;
+    Sprite loadedSprite;
 
     public void OnParseData(int index, string avaUrl, string nameUser, long money)
     {
@@ -23,16 +24,32 @@ public class RankItem : MonoBehaviour
 
     /// <summary>
     /// The sprite covers the whole downloaded texture, with a centred pivot and 100 pixels per
-    /// unit.
+    /// unit. The request is disposed and the row's earlier sprite freed.
     /// </summary>
     public IEnumerator OnParseData(string avartar)
     {
-        WWW www = new WWW(avartar);
-        yield return www;
-        Sprite spr = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f), 100f);
-        if (spr != null)
+        using (WWW www = new WWW(avartar))
         {
-            avatar.sprite = spr;
+            yield return www;
+            Texture2D texture = www.texture;
+            Sprite spr = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100f);
+            if (spr != null)
+            {
+                OnDestroy();
+                avatar.sprite = loadedSprite = spr;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Frees the downloaded sprite and its texture, which belong to this row alone.
+    /// </summary>
+    void OnDestroy()
+    {
+        if (loadedSprite != null)
+        {
+            Destroy(loadedSprite.texture);
+            Destroy(loadedSprite);
         }
     }
 }

@@ -122,7 +122,7 @@ namespace UnityEngine
             }
         }
 
-        static void Send(MonoBehaviour mb, string message)
+        internal static void Send(MonoBehaviour mb, string message)
         {
             var type = mb.GetType();
             if (!messages.TryGetValue((type, message), out var method))

@@ -208,7 +208,11 @@ namespace UnityEngine
             foreach (var go in Tree().ToList())
             {
                 go.destroyed = true;
-                foreach (var c in go.components) c.destroyed = true;
+                foreach (var c in go.components)
+                {
+                    if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Engine.Send(mb, "OnDestroy");
+                    c.destroyed = true;
+                }
                 Engine.StopCoroutines(go);
             }
         }

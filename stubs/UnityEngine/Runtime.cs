@@ -164,9 +164,11 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
+        public Texture2D texture;
+
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
-            return new Sprite { name = texture.name };
+            return new Sprite { name = texture.name, texture = texture };
         }
     }
 
@@ -188,13 +190,20 @@ namespace UnityEngine
     /// <summary>
     /// No network: every request is done at once with a blank texture.
     /// </summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         public Texture2D texture;
 
         public WWW(string url)
         {
             texture = new Texture2D(8, 8) { name = url };
+        }
+
+        /// <summary>
+        /// Nothing to abort: the request is already done.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 
