@@ -59,6 +59,7 @@ public class WheelCircle : MonoBehaviour
 
     float v = 1000;
     float a = -1;
+    const float framesPerSecond = 50f;
 
     private void Update()
     {
@@ -79,9 +80,9 @@ public class WheelCircle : MonoBehaviour
                             startCallback();
                         }
                         time += Time.deltaTime;
-                        // time keeps growing, so the speed drops faster each frame. The result
-                        // depends on frame rate.
-                        v += a * time;
+                        // time keeps growing, so the speed drops faster as the spin goes on. The
+                        // rates are per frame at 50 frames a second, scaled by the frame's length.
+                        v += a * time * Time.deltaTime * framesPerSecond;
                         if (v <= 200)
                         {
                             // Clamping and resetting time makes the next phase start from exactly
@@ -99,7 +100,7 @@ public class WheelCircle : MonoBehaviour
                     {
                         time += Time.deltaTime;
                         // Gentler slowdown at two thirds of the rate, down to 150.
-                        v += (a / 1.5f) * time;
+                        v += (a / 1.5f) * time * Time.deltaTime * framesPerSecond;
                         if (v <= 150)
                         {
                             v = 150;
@@ -116,7 +117,7 @@ public class WheelCircle : MonoBehaviour
                         time += Time.deltaTime;
                         // Half the rate, with a floor of 50, so the wheel keeps turning until it
                         // reaches the target.
-                        v += (a / 2f) * time;
+                        v += (a / 2f) * time * Time.deltaTime * framesPerSecond;
                         if (v <= 50)
                         {
                             v = 50;
