@@ -30,10 +30,10 @@ public class Card : MonoBehaviour
 
 	public virtual void OnFlipOpen()
 	{
-		Sprite cardById = MonoSingleton<PokerManager>.Instance.getCardById(this.id);
-		if (cardById != null)
+		Sprite sprite = MonoSingleton<PokerManager>.Instance.getCardById(this.id);
+		if (sprite != null)
 		{
-			this.img.sprite = cardById;
+			this.img.sprite = sprite;
 			base.transform.DOScaleX(1f, 0.05f);
 		}
 	}

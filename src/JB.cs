@@ -91,12 +91,12 @@ public class JB
 
 	private static int getTotalPoint(List<int> cards)
 	{
-		int num = 0;
+		int total = 0;
 		foreach (int card in cards)
 		{
-			num += JB.getPointValue(card);
+			total += JB.getPointValue(card);
 		}
-		return num;
+		return total;
 	}
 
 	/// <summary>
@@ -105,9 +105,9 @@ public class JB
 	/// </summary>
 	private static int getPointValue(int card)
 	{
-		int num = card / 4;
+		int rank = card / 4;
 		int result = 0;
-		switch (num)
+		switch (rank)
 		{
 		case 0:
 			result = 1;
@@ -179,10 +179,10 @@ public class JB
 
 	private static string cardString(int card)
 	{
-		int num = card / 4;
-		int num2 = card % 4;
+		int rank = card / 4;
+		int suit = card % 4;
 		string text = string.Empty;
-		switch (num)
+		switch (rank)
 		{
 		case 0:
 			text = "A";
@@ -224,7 +224,7 @@ public class JB
 			text = "K";
 			break;
 		}
-		switch (num2)
+		switch (suit)
 		{
 		case 0:
 			text += "♠";

@@ -58,7 +58,7 @@ public class JBController : MonoSingleton<JBController>
 		// Money is refreshed on every seat before any card animation starts.
 		foreach (JBHub jbhub in this.players.Values)
 		{
-			jbhub.OnStartGame(MonoSingleton<JBGame>.Instance.getPKPlayerById(jbhub.userId));
+			jbhub.OnStartGame(MonoSingleton<JBGame>.Instance.getJBPlayerById(jbhub.userId));
 		}
 		base.StartCoroutine(this.OnWaitingDealtCard());
 	}
@@ -113,7 +113,7 @@ public class JBController : MonoSingleton<JBController>
 		foreach (JBHub jbhub in this.players.Values)
 		{
 			jbhub.result.gameObject.SetActive(true);
-			jbhub.result.OpenResult(MonoSingleton<JBGame>.Instance.getPKPlayerById(jbhub.userId).hand);
+			jbhub.result.OpenResult(MonoSingleton<JBGame>.Instance.getJBPlayerById(jbhub.userId).hand);
 		}
 	}
 

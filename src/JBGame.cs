@@ -56,8 +56,8 @@ public class JBGame : MonoSingleton<JBGame>
 			// Only the player whose turn it is may act; other ids are ignored.
 			if (this.isPlaying && this.waitingForPlayer.id.Equals(playerID))
 			{
-				JBPlayer pkplayerById = this.getPKPlayerById(playerID);
-				if (pkplayerById != null && type != JBPlayer.JBPlitType.NONE)
+				JBPlayer player = this.getJBPlayerById(playerID);
+				if (player != null && type != JBPlayer.JBPlitType.NONE)
 				{
 					switch (type)
 					{
@@ -66,7 +66,7 @@ public class JBGame : MonoSingleton<JBGame>
 					{
 						int aCard = this.getACard();
 						Debug.Log(this.waitingForPlayer.nickname + " BOC con " + aCard);
-						pkplayerById.onPlit(aCard);
+						player.onPlit(aCard);
 						MonoSingleton<JBController>.Instance.OnPlit(this.waitingForPlayer, aCard);
 						break;
 					}
@@ -144,19 +144,19 @@ public class JBGame : MonoSingleton<JBGame>
 				jbplayer.hand.Add(this.getACard());
 			}
 		}
-		int num = 0;
-		foreach (JBPlayer jbplayer2 in this.players)
+		int point = 0;
+		foreach (JBPlayer jbplayer in this.players)
 		{
 			Debug.Log(string.Concat(new object[]
 			{
 				"User: ",
-				jbplayer2.nickname,
+				jbplayer.nickname,
 				" có số tiền là: ",
-				jbplayer2.money,
+				jbplayer.money,
 				" có bộ bài là: ",
-				this.showCard(jbplayer2.hand),
+				this.showCard(jbplayer.hand),
 				" có loại bài là: ",
-				JB.getType(jbplayer2.hand, ref num).ToString()
+				JB.getType(jbplayer.hand, ref point).ToString()
 			}));
 		}
 	}
@@ -176,7 +176,7 @@ public class JBGame : MonoSingleton<JBGame>
 		yield return new WaitForSeconds(time);
 		this.isCounting = true;
 		// Example: with a timeout of 5, the player is stood about 5 s after OnTurn.
-		this.timeRemain = (float)this.timeout;
+		this.timeRemain = this.timeout;
 		MonoSingleton<JBController>.Instance.OnTurn(player);
 		yield break;
 	}
@@ -230,10 +230,10 @@ public class JBGame : MonoSingleton<JBGame>
 	/// </summary>
 	public string cardString(int card)
 	{
-		int num = card / 4;
-		int num2 = card % 4;
+		int rank = card / 4;
+		int suit = card % 4;
 		string text = string.Empty;
-		switch (num)
+		switch (rank)
 		{
 		case 0:
 			text = "A";
@@ -275,7 +275,7 @@ public class JBGame : MonoSingleton<JBGame>
 			text = "K";
 			break;
 		}
-		switch (num2)
+		switch (suit)
 		{
 		case 0:
 			text += "♠";
@@ -299,16 +299,16 @@ public class JBGame : MonoSingleton<JBGame>
 	/// </summary>
 	private JBPlayer getNext()
 	{
-		int num = this.players.IndexOf(this.waitingForPlayer);
-		int num2 = (num + 1) % this.players.Count;
-		while (num2 != num)
+		int current = this.players.IndexOf(this.waitingForPlayer);
+		int index = (current + 1) % this.players.Count;
+		while (index != current)
 		{
-			JBPlayer jbplayer = this.players[num2];
+			JBPlayer jbplayer = this.players[index];
 			if (jbplayer != null && jbplayer.plit != JBPlayer.JBPlitType.STAND)
 			{
 				return jbplayer;
 			}
-			num2 = (num2 + 1) % this.players.Count;
+			index = (index + 1) % this.players.Count;
 		}
 		return null;
 	}
@@ -316,7 +316,7 @@ public class JBGame : MonoSingleton<JBGame>
 	/// <summary>
 	/// Linear search by id; returns null when nothing matches or the list is empty.
 	/// </summary>
-	public JBPlayer getPKPlayerById(int id)
+	public JBPlayer getJBPlayerById(int id)
 	{
 		if (this.players != null && this.players.Count > 0)
 		{
@@ -359,8 +359,8 @@ public class JBGame : MonoSingleton<JBGame>
 	[ContextMenu("rule")]
 	public void testRule()
 	{
-		int num = 0;
-		JB.JBType jbtype = JB.getType(this.cardsTest, ref num);
+		int point = 0;
+		JB.JBType jbtype = JB.getType(this.cardsTest, ref point);
 		Debug.Log(string.Concat(new object[]
 		{
 			"Bài: ",
@@ -368,7 +368,7 @@ public class JBGame : MonoSingleton<JBGame>
 			"Kiểu bài: ",
 			jbtype.ToString(),
 			" điểm có được là: ",
-			num
+			point
 		}));
 	}
 

@@ -7,8 +7,8 @@ public class JBTable : MonoBehaviour
 	private void Start()
 	{
 		// Example: a buy-in of 25,000 gives 25, so the bet is 2,500. Turn timeout is 5 s.
-		long num = this.getBetMoney() * 100;
-		MonoSingleton<JBGame>.Instance.Init(num, 5, 0L);
+		long betMoney = this.getBetMoney() * 100;
+		MonoSingleton<JBGame>.Instance.Init(betMoney, 5, 0L);
 		this.OnJoinRoom();
 	}
 
@@ -51,12 +51,12 @@ public class JBTable : MonoBehaviour
 	{
 		// The id 0 and position 1 given here are replaced by OnJoinTable with the first free seat.
 		JBPlayer player = new JBPlayer(0, MonoSingleton<UserProfile>.Instance.getNickname(), MonoSingleton<UserProfile>.Instance.GetAvatarUrl(), false, MonoSingleton<UserProfile>.Instance.moneyBuyin, 1);
-		List<AIInfo> aillist = MonoSingleton<Helper>.Instance.GetAIList(2);
+		List<AIInfo> aiList = MonoSingleton<Helper>.Instance.GetAIList(2);
 		this.OnJoinTable(player);
-		for (int i = 0; i < aillist.Count; i++)
+		for (int i = 0; i < aiList.Count; i++)
 		{
-			JBPlayer player2 = new JBPlayer(-1, aillist[i].name, aillist[i].avatarUrl, false, aillist[i].money, -1);
-			this.OnJoinTable(player2);
+			JBPlayer aiPlayer = new JBPlayer(-1, aiList[i].name, aiList[i].avatarUrl, false, aiList[i].money, -1);
+			this.OnJoinTable(aiPlayer);
 		}
 		base.StartCoroutine(this.WaitOnStartGame());
 	}

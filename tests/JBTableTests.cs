@@ -34,7 +34,7 @@ public class JBTableTests : Play
         Assert.InRange(Turn(0), 0.01f, 0.99f);
 
         Assert.Null(Engine.Click("Draw"));
-        Assert.Equal(3, Game.getPKPlayerById(0).hand.Count);
+        Assert.Equal(3, Game.getJBPlayerById(0).hand.Count);
         Assert.NotNull(Engine.Find<Image>("CardBack"));
         Engine.Run(0.5f);
         Assert.Null(Engine.Find<Image>("CardBack"));
@@ -43,7 +43,7 @@ public class JBTableTests : Play
         Assert.InRange(Turn(1), 0.01f, 0.99f);
 
         Engine.Run(5f);
-        Assert.Equal(2, Game.getPKPlayerById(1).hand.Count);
+        Assert.Equal(2, Game.getJBPlayerById(1).hand.Count);
         Assert.InRange(Turn(2), 0.01f, 0.99f);
         Engine.Run(5.5f);
         Assert.False(Game.isPlaying);
@@ -53,7 +53,7 @@ public class JBTableTests : Play
             Assert.NotNull(Engine.Find<JBResult>("Result" + seat));
         }
         Assert.Null(Engine.Find<Image>("Shown0a").sprite);
-        JBPlayer bot = Game.getPKPlayerById(2);
+        JBPlayer bot = Game.getJBPlayerById(2);
         Assert.Equal("Cards/" + (bot.hand[0] / 4 + 1) + "_" + bot.hand[0] % 4, Engine.Find<Image>("Shown2a").sprite.name);
         Assert.Equal("Cards/" + (bot.hand[1] / 4 + 1) + "_" + bot.hand[1] % 4, Engine.Find<Image>("Shown2b").sprite.name);
     }
