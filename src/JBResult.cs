@@ -21,7 +21,7 @@ public class JBResult : MonoBehaviour
 	public void OpenResult(PKPlayer player)
 	{
 		// cardType -1 means no result, so nothing changes, including the point text.
-		if (player.cardType == -1)
+		if (player.cardType == (int)PK.PokerType.ERROR)
 		{
 			return;
 		}

@@ -10,7 +10,7 @@ public class PK
 {
     public static int getPokerName(int index)
     {
-        return (int) (index/4);
+        return index / 4;
     }
     public static int getPokerType(int index)
     {

@@ -19,12 +19,12 @@ public class PKCard
 
     public int getValue()
     {
-        return (int)(num * 4) + suit;
+        return num * 4 + suit;
     }
 
     public void setValue(int value)
     {
-        num = (int)(value / 4);
+        num = value / 4;
         suit = value % 4;
     }
 

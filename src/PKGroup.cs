@@ -34,41 +34,41 @@ public class PKGroup
     /// </summary>
     public void sort()
     {
-        List<PKPlayer> playerss = new List<PKPlayer>(players);
-        for (int i = 0; i < playerss.Count - 1; i++)
+        List<PKPlayer> sorted = new List<PKPlayer>(players);
+        for (int i = 0; i < sorted.Count - 1; i++)
         {
-            for (int j = i + 1; j < playerss.Count; j++)
+            for (int j = i + 1; j < sorted.Count; j++)
             {
-                if (PK.comparePokerGroup(playerss[i].bestCardHands, playerss[j].bestCardHands) < 0)
+                if (PK.comparePokerGroup(sorted[i].bestCardHands, sorted[j].bestCardHands) < 0)
                 {
-                    var tmp = playerss[i];
-                    playerss[i] = playerss[j];
-                    playerss[j] = tmp;
+                    var tmp = sorted[i];
+                    sorted[i] = sorted[j];
+                    sorted[j] = tmp;
                 }
             }
         }
         int count = 0;
-        for (int i = 0; i < playerss.Count - 1; i++)
+        for (int i = 0; i < sorted.Count - 1; i++)
         {
-            int compare = PK.comparePokerGroup(playerss[i].bestCardHands, playerss[i + 1].bestCardHands);
+            int compare = PK.comparePokerGroup(sorted[i].bestCardHands, sorted[i + 1].bestCardHands);
             // Inputs are sorted, so compare is never -1; a tie shares the rank, and a strictly
             // better hand bumps the next rank by one.
             switch (compare)
             {
                 case 0:
-                    playerss[i].rank = count;
-                    playerss[i + 1].rank = count;
+                    sorted[i].rank = count;
+                    sorted[i + 1].rank = count;
                     break;
                 case 1:
-                    playerss[i].rank = count;
-                    playerss[i + 1].rank = count + 1;
+                    sorted[i].rank = count;
+                    sorted[i + 1].rank = count + 1;
                     count++;
                     break;
             }
         }
         // Refills the same list object, so references held from getPlayers() see the new order.
         players.Clear();
-        players.AddRange(playerss);
+        players.AddRange(sorted);
     }
 
     public void onNewGame()

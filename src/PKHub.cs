@@ -134,7 +134,7 @@ public class PKHub : MonoBehaviour
 	{
 		info.ParseMoney(player.money);
 		// cardType -1 means no hand to show, so bet and status stay visible.
-		if(result != null && player.cardType != -1)
+		if(result != null && player.cardType != (int)PK.PokerType.ERROR)
 		{
 			result.gameObject.SetActive(true);
 			bet.Clear();

@@ -29,7 +29,7 @@ public class PKResult : MonoBehaviour
 
 	public void OpenResult(PKPlayer player)
 	{
-		if (player.cardType == -1)
+		if (player.cardType == (int)PK.PokerType.ERROR)
 			return;
 
 		if (player.hand.Count == cards.Count)

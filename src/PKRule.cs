@@ -291,12 +291,12 @@ public class PKRule
         }
         // The copy is returned so that a caller can change it without affecting the list the
         // detector filled.
-        List<int> xsx = new List<int>();
+        List<int> copy = new List<int>();
         for (int i = 0; i < result.Count; i++)
         {
-            xsx.Add(result[i]);
+            copy.Add(result[i]);
         }
-        return xsx;
+        return copy;
     }
 
 }

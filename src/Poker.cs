@@ -80,7 +80,7 @@ public class Poker
 
     private static int getSuitOfCard(int card)
     {
-        return (byte)(card % 4);
+        return card % 4;
     }
 
     private static List<int> getNumArray(List<int> cards)
@@ -186,7 +186,7 @@ public class Poker
     {
         List<List<int>> suit = new List<List<int>>();
         List<int> spade = new List<int>();
-        List<int> playBaiClub = new List<int>();
+        List<int> club = new List<int>();
         List<int> heart = new List<int>();
         List<int> diamond = new List<int>();
         foreach (int b in bs)
@@ -197,7 +197,7 @@ public class Poker
             }
             if (b % 4 == 1)
             {
-                playBaiClub.Add(b);
+                club.Add(b);
             }
             if (b % 4 == 2)
             {
@@ -209,7 +209,7 @@ public class Poker
             }
         }
         suit.Add(spade);
-        suit.Add(playBaiClub);
+        suit.Add(club);
         suit.Add(heart);
         suit.Add(diamond);
         foreach (List<int> or in suit)

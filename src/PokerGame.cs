@@ -199,7 +199,7 @@ public class PokerGame : MonoSingleton<PokerGame>
 
             // The first turn starts after 0.2 seconds for each player, for example 1.2 s with six
             // players.
-            countDownForPlayer(waitingForPlayer, (float)players.Count * 0.1f * 2);
+            countDownForPlayer(waitingForPlayer, players.Count * 0.1f * 2);
             isPlaying = true;
         }
         catch (Exception e)
@@ -290,7 +290,7 @@ public class PokerGame : MonoSingleton<PokerGame>
                 Debug.Log(winner.nickname + " thắng sớm được: " + money + " quy đổi " + money.ToString());
                 winner.winMoney = money;
                 winner.money += money + winner.chipBetInMatch;
-                winner.cardType = -1;
+                winner.cardType = (int)PK.PokerType.ERROR;
             }
 
             PokerManager.Instance.OnFinish(potList, players);
@@ -868,16 +868,16 @@ public class PokerGame : MonoSingleton<PokerGame>
         {
             return true;
         }
-        int num = 0;
+        int activeCount = 0;
         foreach (var player in players)
         {
             if (player.betType != PKPlayer.PKBetType.FOLD && player.betType != PKPlayer.PKBetType.ALLIN)
             {
-                num++;
+                activeCount++;
             }
         }
 
-        return num < 2;
+        return activeCount < 2;
     }
 
     /// <summary>
@@ -1031,9 +1031,9 @@ public class PokerGame : MonoSingleton<PokerGame>
         long secondMoney = findMoney2nd();//tiền của thằng nhỏ thứ 2 trong group con
         // Amounts go through float here, so very large chip counts are rounded to about 7
         // significant digits.
-        maxRaise = (long)Mathf.Min((float)secondMoney, (float)(waitingForPlayer.money + waitingForPlayer.chipBetInRound));
+        maxRaise = (long)Mathf.Min(secondMoney, waitingForPlayer.money + waitingForPlayer.chipBetInRound);
         minBet = chipBetReach - waitingForPlayer.chipBetInRound;
-        minRaise = (long)Mathf.Min((float)secondMoney, (float)(chipBetReach + raiseDistance));
+        minRaise = (long)Mathf.Min(secondMoney, chipBetReach + raiseDistance);
 
         Debug.Log("Cập nhật thông tin: minBet: " + minBet + " minRaise: " + minRaise + " maxRaise: " + maxRaise);
     }

@@ -340,9 +340,9 @@ public class PokerManager : MonoSingleton<PokerManager>
     /// </summary>
     string ConvertCardID(int cardId)
     {
-        int chatId = cardId % 4;
+        int suit = cardId % 4;
         int value = cardId / 4 + 1;
-        string track = value.ToString() + "_" + chatId;
+        string track = value.ToString() + "_" + suit;
 
         return track;
     }

@@ -17,7 +17,6 @@ public class PokerTable : MonoSingleton<PokerTable>
         long bigBlind = ante;
         long minBet = ante * 2;
         long maxBet = ante * 10;
-        long minRaiser = ante * 100;
         long currentBet = minBet;
         PokerGame.Instance.Init(ante, 10, bigBlind, minBet, maxBet, currentBet, 0);
 
