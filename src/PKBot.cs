@@ -110,7 +110,7 @@ public class PKBot : MonoBehaviour
                 // raising again.
                 if (player.chipBetInRound > 0)
                 {
-                    PokerGame.Instance.setBetMoney(player.id, minBet, 2);
+                    PokerGame.Instance.setBetMoney(player.id, minBet, (int)PKPlayer.PKBetType.CALL);
                 }
                 else
                 {
@@ -118,11 +118,11 @@ public class PKBot : MonoBehaviour
                     // Rolls 6 to 9 give a 40% chance to raise 1.5 to 4.5 times minRaise.
                     if (numberCheck1 >= 6)
                     {
-                        PokerGame.Instance.setBetMoney(player.id, (long)(minRaise * UnityEngine.Random.Range(1.5f, 4.5f)), 3);
+                        PokerGame.Instance.setBetMoney(player.id, (long)(minRaise * UnityEngine.Random.Range(1.5f, 4.5f)), (int)PKPlayer.PKBetType.RAISE);
                     }
                     else
                     {
-                        PokerGame.Instance.setBetMoney(player.id, minBet, 2);
+                        PokerGame.Instance.setBetMoney(player.id, minBet, (int)PKPlayer.PKBetType.CALL);
                     }
                 }
             }
@@ -130,18 +130,18 @@ public class PKBot : MonoBehaviour
             {
                 if (player.chipBetInRound > 0)
                 {
-                    PokerGame.Instance.setBetMoney(player.id, minBet, 2);
+                    PokerGame.Instance.setBetMoney(player.id, minBet, (int)PKPlayer.PKBetType.CALL);
                 }
                 else
                 {
                     int number = UnityEngine.Random.Range(0, 10);
                     if (number >= 8)
                     {
-                        PokerGame.Instance.setBetMoney(player.id, (long)(minRaise * UnityEngine.Random.Range(1.5f, 2.5f)), 3);
+                        PokerGame.Instance.setBetMoney(player.id, (long)(minRaise * UnityEngine.Random.Range(1.5f, 2.5f)), (int)PKPlayer.PKBetType.RAISE);
                     }
                     else
                     {
-                        PokerGame.Instance.setBetMoney(player.id, minBet, 2);
+                        PokerGame.Instance.setBetMoney(player.id, minBet, (int)PKPlayer.PKBetType.CALL);
                     }
                 }
             }
@@ -150,15 +150,15 @@ public class PKBot : MonoBehaviour
                 int randomD = UnityEngine.Random.Range(0, 10);
                 if (randomD >= 8)
                 {
-                    PokerGame.Instance.setBetMoney(player.id, minBet, 2);
+                    PokerGame.Instance.setBetMoney(player.id, minBet, (int)PKPlayer.PKBetType.CALL);
                 }
                 else
                 {
-                    PokerGame.Instance.setBetMoney(player.id, -1, 5);
+                    PokerGame.Instance.setBetMoney(player.id, -1, (int)PKPlayer.PKBetType.FOLD);
                 }
             }else
             {
-                PokerGame.Instance.setBetMoney(player.id, minBet, 2);
+                PokerGame.Instance.setBetMoney(player.id, minBet, (int)PKPlayer.PKBetType.CALL);
             }
         }
         catch (Exception e)
@@ -182,7 +182,7 @@ public class PKBot : MonoBehaviour
         bool hasInHand = isHasInHand(player.hand, highCard);
         // Pokertype values below Bai_Cao are passed straight to OnRaise as the raise threshold. A
         // lower value means the hand passes the check more often.
-        if ((int)(cardType) < (int)PK.PokerType.Bai_Cao)
+        if (cardType < PK.PokerType.Bai_Cao)
         {
             OnRaise((int)cardType, hasInHand);
         }else if(cardType == PK.PokerType.Bai_Cao)
@@ -190,7 +190,7 @@ public class PKBot : MonoBehaviour
             sort(array);
             if(array == null || array.Length==0 || !isValidCards(array))
             {
-                PokerGame.Instance.setBetMoney(player.id, -1, 5);
+                PokerGame.Instance.setBetMoney(player.id, -1, (int)PKPlayer.PKBetType.FOLD);
             }
 
             int[] cardNames = new int[13];
@@ -229,7 +229,7 @@ public class PKBot : MonoBehaviour
                 int randomD = UnityEngine.Random.Range(0, 10);
                 if (randomD == 0)
                 {
-                    PokerGame.Instance.setBetMoney(player.id, -1, 5);
+                    PokerGame.Instance.setBetMoney(player.id, -1, (int)PKPlayer.PKBetType.FOLD);
                 }
                 else
                 {
@@ -267,7 +267,7 @@ public class PKBot : MonoBehaviour
         {
             if (player.chipBetInRound > 0)
             {
-                PokerGame.Instance.setBetMoney(player.id, minBet, 2);
+                PokerGame.Instance.setBetMoney(player.id, minBet, (int)PKPlayer.PKBetType.CALL);
             }
             else
             {
@@ -283,22 +283,22 @@ public class PKBot : MonoBehaviour
                             // 2.5 to 3.5 times minRaise.
                             long betAmoun = (long)(minRaise * UnityEngine.Random.Range(2.5f, 3.5f));
 
-                            PokerGame.Instance.setBetMoney(player.id, betAmoun, 3);
+                            PokerGame.Instance.setBetMoney(player.id, betAmoun, (int)PKPlayer.PKBetType.RAISE);
                         }
                         else
                         {
                             long betAmoun = (long)(minRaise * UnityEngine.Random.Range(1f, 2.5f));
-                            PokerGame.Instance.setBetMoney(player.id, betAmoun, 3);
+                            PokerGame.Instance.setBetMoney(player.id, betAmoun, (int)PKPlayer.PKBetType.RAISE);
                         }
 
                     }
                     else if(number == 0)
                     {
-                        PokerGame.Instance.setBetMoney(player.id, -1, 5);
+                        PokerGame.Instance.setBetMoney(player.id, -1, (int)PKPlayer.PKBetType.FOLD);
                     }
                     else
                     {
-                        PokerGame.Instance.setBetMoney(player.id, minBet, 2);
+                        PokerGame.Instance.setBetMoney(player.id, minBet, (int)PKPlayer.PKBetType.CALL);
                     }
                 }
             }
@@ -314,23 +314,23 @@ public class PKBot : MonoBehaviour
                     // 2.5 to 4.5 times minRaise.
                     long betAmoun = (long)(minRaise * UnityEngine.Random.Range(2.5f, 4.5f));
 
-                    PokerGame.Instance.setBetMoney(player.id, betAmoun, 3);
+                    PokerGame.Instance.setBetMoney(player.id, betAmoun, (int)PKPlayer.PKBetType.RAISE);
                 }
                 else
                 {
                     long betAmoun = (long)(minRaise * UnityEngine.Random.Range(1f, 2.5f));
-                    PokerGame.Instance.setBetMoney(player.id, betAmoun, 3);
+                    PokerGame.Instance.setBetMoney(player.id, betAmoun, (int)PKPlayer.PKBetType.RAISE);
                 }
 
             }
             else if (number == 0)
             {
-                PokerGame.Instance.setBetMoney(player.id, 0, 1);
+                PokerGame.Instance.setBetMoney(player.id, 0, (int)PKPlayer.PKBetType.CHECK);
             }
             else
             {
                 // minBet is 0 here, so this sends a call of 0.
-                PokerGame.Instance.setBetMoney(player.id, minBet, 2);
+                PokerGame.Instance.setBetMoney(player.id, minBet, (int)PKPlayer.PKBetType.CALL);
             }
         }
     }
@@ -601,13 +601,13 @@ public class PKBot : MonoBehaviour
         {
             List<int> listSortedCard = cards.OrderBy(x => x).ToList();
             // Only the first two cards are used. The sorted list is never read.
-            int cascade = Mathf.Abs(PK.getPokerName(cards[0]) - PK.getPokerName(cards[1]));
-            if (cascade > 5)
+            int gap = Mathf.Abs(PK.getPokerName(cards[0]) - PK.getPokerName(cards[1]));
+            if (gap > 5)
             {
-                cascade = 5;
+                gap = 5;
             }
             // The gap is capped at 5. A gap of 0 gives +1, 1 gives 0, and 5 or more gives -4.
-            point = -1 * (cascade - 1);
+            point = -1 * (gap - 1);
         }
 
         return point;

@@ -46,19 +46,18 @@ public class PKControl : MonoBehaviour
 
 	public void OnFold()
 	{
-		// Action codes used with setBetMoney: 1 check, 2 call, 3 raise, 4 all-in, 5 fold with
-		// amount -1.
-		PokerGame.Instance.setBetMoney(hub.userId, -1, 5);
+		// A fold is sent with the amount -1.
+		PokerGame.Instance.setBetMoney(hub.userId, -1, (int)PKPlayer.PKBetType.FOLD);
 	}
 
 	public void OnCheck()
 	{
-		PokerGame.Instance.setBetMoney(hub.userId, 0, 1);
+		PokerGame.Instance.setBetMoney(hub.userId, 0, (int)PKPlayer.PKBetType.CHECK);
 	}
 
 	public void OnCall()
 	{
-		PokerGame.Instance.setBetMoney(hub.userId, PokerGame.Instance.getMinBet(), 2);
+		PokerGame.Instance.setBetMoney(hub.userId, PokerGame.Instance.getMinBet(), (int)PKPlayer.PKBetType.CALL);
 	}
 
 	public void OnRaise()

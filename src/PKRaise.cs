@@ -46,15 +46,15 @@ public class PKRaise : MonoBehaviour
 
 	public void OnRaise()
 	{
-        // Sliding to the maximum sends all-in (4) instead of raise (3). The money float compares
+        // Sliding to the maximum sends ALLIN instead of RAISE. The money float compares
         // exactly with max.
         if (money == max)
         {
 			// The seat id is sent as 0, not the hub's userId.
-			PokerGame.Instance.setBetMoney(0, (long)money, 4);
+			PokerGame.Instance.setBetMoney(0, (long)money, (int)PKPlayer.PKBetType.ALLIN);
 		}else
         {
-			PokerGame.Instance.setBetMoney(0, (long)money, 3);
+			PokerGame.Instance.setBetMoney(0, (long)money, (int)PKPlayer.PKBetType.RAISE);
 		}
 		OnClose();
 	}

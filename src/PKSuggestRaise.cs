@@ -46,7 +46,7 @@ public class PKSuggestRaise : MonoBehaviour
     {
         // The clicked amount goes straight to setBetMoney; the callback then lets the owner close
         // the raise panel.
-        PokerGame.Instance.setBetMoney(0, money, 3, false);
+        PokerGame.Instance.setBetMoney(0, money, (int)PKPlayer.PKBetType.RAISE, false);
         if (callBack != null)
         {
             callBack();
