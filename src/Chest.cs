@@ -248,14 +248,13 @@ public class Chest : MonoSingleton<Chest>
                 {
                     if(model.Total == temp)
                     {
-                        ChestModel model1 = model;
-                        model1.Current = temp;
+                        model.Current = temp;
 
-                        if (ChangeData(model1))
+                        if (ChangeData(model))
                         {
                             Debug.LogError("Thay the thanh cong");
                         }
-                        return model1;
+                        return model;
                     }
                 }
             }
@@ -365,7 +364,7 @@ public class Chest : MonoSingleton<Chest>
         List<ChestModel> models = new List<ChestModel>(chests);
         models.AddRange(temp);
 
-        var dialog = GameManager.Instance.OnShowDialog<ChestDialog>("GUI/Game/PK/Chest", models);
+        GameManager.Instance.OnShowDialog<ChestDialog>("GUI/Game/PK/Chest", models);
     }
 
     /// <summary>
@@ -379,7 +378,7 @@ public class Chest : MonoSingleton<Chest>
         List<ChestModel> playMatch = new List<ChestModel>();
         List<ChestModel> login = new List<ChestModel>();
         List<ChestModel> chest1 = new List<ChestModel>();
-        List<ChestModel> chest2 = new List<ChestModel>();
+        List<ChestModel> playWin = new List<ChestModel>();
         List<ChestModel> chest3 = new List<ChestModel>();
 
         foreach (ChestModel chest in datas.datas)
@@ -398,7 +397,7 @@ public class Chest : MonoSingleton<Chest>
 
             if (chest.Type == (int)ChestType.PLAY_WIN)
             {
-                chest2.Add(chest);
+                playWin.Add(chest);
             }
 
             if (chest.Type == (int)ChestType.CHEST_1)
@@ -419,10 +418,10 @@ public class Chest : MonoSingleton<Chest>
             temp.Add(chest1[0]);
         }
 
-        chest2 = chest2.OrderBy(x => x.ID).ToList();
-        if (chest2.Count > 0 && !temp.Contains(chest2[0]))
+        playWin = playWin.OrderBy(x => x.ID).ToList();
+        if (playWin.Count > 0 && !temp.Contains(playWin[0]))
         {
-            temp.Add(chest2[0]);
+            temp.Add(playWin[0]);
         }
 
         playMatch = playMatch.OrderBy(x => x.ID).ToList();

@@ -37,7 +37,7 @@ public class ChestItem : MonoBehaviour
             panelHighLight.SetActive(false);
         }
 
-        if (model.Type == 4)
+        if (model.Type == (int)ChestType.CHEST_1)
         {
             txtTxtTime.gameObject.SetActive(true);
             // Remaining seconds, e.g. Total 300 and Current 120 give 180.
@@ -51,7 +51,7 @@ public class ChestItem : MonoBehaviour
 
     void Update()
     {
-        if (data.Type != 4)
+        if (data.Type != (int)ChestType.CHEST_1)
             return;
 
         time -= Time.deltaTime;
@@ -67,9 +67,9 @@ public class ChestItem : MonoBehaviour
             }
         }
         // Shows time as time/60 and time%60 without padding, e.g. 125 gives "2:5".
-        int h = ((int)time / 60);
-        int m = ((int)time % 60);
-        txtTxtTime.text = h + ":" + m;
+        int minutes = (int)time / 60;
+        int seconds = (int)time % 60;
+        txtTxtTime.text = minutes + ":" + seconds;
     }
 
     public void ParseIcon(Sprite sprite)

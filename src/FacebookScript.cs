@@ -186,7 +186,7 @@ public class FacebookScript : MonoSingleton<FacebookScript>
             Debug.Log(kvp.Key);
             foreach (string value in kvp.Value)
             {
-                Debug.Log((value));
+                Debug.Log(value);
             }
         }
     }

@@ -47,8 +47,8 @@ public class Helper : MonoSingleton<Helper>
     public AIInfo GetAIInfo()
     {
         // Bankrolls run from 0.75x to 3x the player's buy-in; a buy-in of 1000 gives 750 to 3000.
-        var minMoney = (float)((MonoSingleton<UserProfile>.Instance).moneyBuyin * 0.75f);
-        var maxMoney = (float)((MonoSingleton<UserProfile>.Instance).moneyBuyin * 3f);
+        var minMoney = MonoSingleton<UserProfile>.Instance.moneyBuyin * 0.75f;
+        var maxMoney = MonoSingleton<UserProfile>.Instance.moneyBuyin * 3f;
         // Integer Random.Range excludes the upper bound, so avatars 0 through 5 are picked.
         return new AIInfo(GetRandomName(), "Image/Avatar/" + UnityEngine.Random.Range(0, 6), (long)UnityEngine.Random.Range(minMoney, maxMoney), 0);
     }

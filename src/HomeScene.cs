@@ -42,13 +42,13 @@ public class HomeScene : BaseScene
     {
         MonoSingleton<SoundManager>.Instance.OnPlaySound("BT");
         // The dialog gets OnParseAvatar, so a changed avatar reloads the home avatar too.
-        UserInfoDialog userInfoDialog = MonoSingleton<GameManager>.Instance.OnShowDialog<UserInfoDialog>("GUI/Dialogs/UserInfo" , OnParseAvatar);
+        MonoSingleton<GameManager>.Instance.OnShowDialog<UserInfoDialog>("GUI/Dialogs/UserInfo" , OnParseAvatar);
     }
 
     public void OnClickRank()
     {
         MonoSingleton<SoundManager>.Instance.OnPlaySound("BT");
-        RankDialog rankDialog = MonoSingleton<GameManager>.Instance.OnShowDialog<RankDialog>("GUI/Dialogs/Rank");
+        MonoSingleton<GameManager>.Instance.OnShowDialog<RankDialog>("GUI/Dialogs/Rank");
     }
 
     public void OnClickMail()
@@ -60,7 +60,7 @@ public class HomeScene : BaseScene
     public void OnClickGift()
     {
         MonoSingleton<SoundManager>.Instance.OnPlaySound("BT");
-        DailyReward dailyRewardDialog = MonoSingleton<GameManager>.Instance.OnShowDialog<DailyReward>("GUI/Dialogs/DailyReward");
+        MonoSingleton<GameManager>.Instance.OnShowDialog<DailyReward>("GUI/Dialogs/DailyReward");
     }
 
     public void OnClickVideo()
@@ -89,13 +89,13 @@ public class HomeScene : BaseScene
     public void OnClickWheel()
     {
         MonoSingleton<SoundManager>.Instance.OnPlaySound("BT");
-        WheelDialog circleDialog = MonoSingleton<GameManager>.Instance.OnShowDialog<WheelDialog>("GUI/MiniGame/Wheel");
+        MonoSingleton<GameManager>.Instance.OnShowDialog<WheelDialog>("GUI/MiniGame/Wheel");
     }
 
     public void OnClickShop()
     {
         MonoSingleton<SoundManager>.Instance.OnPlaySound("BT");
-        iAPDialog iAPDialog = MonoSingleton<GameManager>.Instance.OnShowDialog<iAPDialog>("GUI/Dialogs/iAP");
+        MonoSingleton<GameManager>.Instance.OnShowDialog<iAPDialog>("GUI/Dialogs/iAP");
     }
 
     public void OnPlayNow()

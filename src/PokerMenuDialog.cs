@@ -57,6 +57,6 @@ public class PokerMenuDialog : BaseDialog
         // The menu closes first, so the card-type panel opens on its own.
         OnCloseDialog();
         MonoSingleton<SoundManager>.Instance.OnPlaySound("BT");
-        PokerCardTypeDialog pokerCardTypeDialog = MonoSingleton<GameManager>.Instance.OnShowDialog<PokerCardTypeDialog>("GUI/Game/PK/CardType");
+        MonoSingleton<GameManager>.Instance.OnShowDialog<PokerCardTypeDialog>("GUI/Game/PK/CardType");
     }
 }

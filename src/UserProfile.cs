@@ -209,10 +209,10 @@ public class UserProfile : MonoSingleton<UserProfile> {
 			SaveDailyReward dailyReward = LoadDailyReward ();
 			if (dailyReward == null) {
 				CheckDailyReward.GetInstance ().UpdateFirstPlay ();
-				int coin = CheckDailyReward.GetInstance ().GetCoin ();
+				CheckDailyReward.GetInstance ().GetCoin ();
 				indexDaily = CheckDailyReward.GetInstance ().DailyRewardModel.IndexDay;
 				isDaily = true;
-				var instance = MonoSingleton<GameManager>.Instance.OnShowDialog<DailyReward> ("GUI/Dialogs/DailyReward", indexDaily);
+				MonoSingleton<GameManager>.Instance.OnShowDialog<DailyReward> ("GUI/Dialogs/DailyReward", indexDaily);
 			} else {
 				CheckDailyReward.GetInstance ().DailyRewardModel = dailyReward;
 				ProcessDailyReward ();
@@ -226,7 +226,7 @@ public class UserProfile : MonoSingleton<UserProfile> {
 		isDaily = CheckDailyReward.GetInstance ().Check ();
 		if (CheckDailyReward.GetInstance ().Check ()) {
 			MonoSingleton<Chest>.Instance.ResetReward ();
-			var instance = MonoSingleton<GameManager>.Instance.OnShowDialog<DailyReward> ("GUI/Dialogs/DailyReward", indexDaily);
+			MonoSingleton<GameManager>.Instance.OnShowDialog<DailyReward> ("GUI/Dialogs/DailyReward", indexDaily);
 		}
 	}
 	public void SaveDailyRewardModel (SaveDailyReward saveDailyReward) {
