@@ -39,22 +39,22 @@ public class JB
 				{
 					// Takes out one ace and scores it as 11, or as 1 when the rest already exceeds
 					// 11. Any other aces stay at 1. Example: A,4,5 leaves 9, so the result is 20.
-					List<int> list = new List<int>(cards);
-					for (int i = 0; i < list.Count; i++)
+					List<int> rest = new List<int>(cards);
+					for (int i = 0; i < rest.Count; i++)
 					{
-						if (list[i] < 4)
+						if (rest[i] < 4)
 						{
-							list.RemoveAt(i);
+							rest.RemoveAt(i);
 							break;
 						}
 					}
-					int totalPoint2 = JB.getTotalPoint(list);
-					if (totalPoint2 > 11)
+					int restPoint = JB.getTotalPoint(rest);
+					if (restPoint > 11)
 					{
-						pointResult = JB.getTotalPoint(list) + 1;
+						pointResult = JB.getTotalPoint(rest) + 1;
 						return JB.JBType.POINT;
 					}
-					pointResult = JB.getTotalPoint(list) + 11;
+					pointResult = JB.getTotalPoint(rest) + 11;
 					return JB.JBType.POINT;
 				}
 				else
