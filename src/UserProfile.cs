@@ -209,7 +209,7 @@ public class UserProfile : MonoSingleton<UserProfile> {
 			SaveDailyReward dailyReward = LoadDailyReward ();
 			if (dailyReward == null) {
 				CheckDailyReward.GetInstance ().UpdateFirstPlay ();
-				CheckDailyReward.GetInstance ().GetCoin ();
+				int coin = CheckDailyReward.GetInstance ().GetCoin ();
 				indexDaily = CheckDailyReward.GetInstance ().DailyRewardModel.IndexDay;
 				isDaily = true;
 				MonoSingleton<GameManager>.Instance.OnShowDialog<DailyReward> ("GUI/Dialogs/DailyReward", indexDaily);
